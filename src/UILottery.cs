@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Panel that caches the silver and gold draw buttons and price labels by child path.
+/// </summary>
+public class UILottery : UIBase
+{
+    public GameObject btnDrawSilver;
+    public GameObject btnDrawGold;
+    private Transform caechTr;
+    
+    //instance 刷新使用
+    public UILabel lblSilver;
+    public UILabel lblGold;
+
+    private void Awake()
+    {
+        // This Awake hides the base one, so base.Awake is called explicitly.
+        base.Awake();
+        caechTr = transform;
+        btnDrawSilver = caechTr.Find("silver/btnDrawSilver").gameObject;
+        btnDrawGold = caechTr.Find("gold/btnDrawGold").gameObject;
+
+
+        lblSilver = caechTr.Find("silver/price/Label").GetComponent<UILabel>();
+        lblGold = caechTr.Find("gold/price/Label").GetComponent<UILabel>();
+    }
+
+
+}

@@ -249,8 +249,9 @@ public class GuideRecordMgr  {
             return true;
         }
 
-        string[] paramArray = name.Split('_');
+        // The type name holds '_' itself, so the count follows the last one.
+        int split = name.LastIndexOf('_');
 
-        return CheckCondition(paramArray[0],int.Parse(paramArray[1]));
+        return CheckCondition(name.Substring(0, split),int.Parse(name.Substring(split + 1)));
     }
 }

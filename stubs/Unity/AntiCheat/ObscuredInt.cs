@@ -1,0 +1,16 @@
+// Stand-in for Anti-Cheat Toolkit's ObscuredInt: holds a plain int (no encoding).
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+    public struct ObscuredInt
+    {
+        readonly int value;
+        ObscuredInt(int value) { this.value = value; }
+
+        public static implicit operator ObscuredInt(int value) => new ObscuredInt(value);
+        public static implicit operator int(ObscuredInt value) => value.value;
+
+        public override string ToString() => value.ToString();
+        public override bool Equals(object obj) => obj is ObscuredInt other && other.value == value;
+        public override int GetHashCode() => value.GetHashCode();
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for NGUI's controls (UIButton, UIToggle, UIInput, UIProgressBar, UISlider): plain values.
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+    public bool isEnabled { get; set; } = true;
+}
+
+public class UIToggle : MonoBehaviour
+{
+    public static UIToggle current;
+    bool mValue;
+
+    public bool value { get => mValue; set => Set(value); }
+    public void Set(bool state, bool notify = true) { mValue = state; }
+
+    void OnClick() { Set(true); }
+}
+
+public class UIInput : MonoBehaviour
+{
+    public string value { get; set; } = "";
+}
+
+public class UIProgressBar : MonoBehaviour
+{
+    float mValue;
+    public float value { get => mValue; set => mValue = Mathf.Clamp01(value); }
+}
+
+public class UISlider : UIProgressBar { }

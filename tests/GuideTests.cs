@@ -1,0 +1,50 @@
+using System;
+using System.Reflection;
+using Xunit;
+
+public class GuideTests
+{
+    [Fact]
+    public void GuideRowsComeFromTheConfig()
+    {
+        GameHost.Start();
+        GuideModel model = new GuideModel();
+        GuideAttr row = Assert.Single(model.QueryGuideAttr(1, 2));
+        Assert.Equal("选择一把枪", row.guideContent);
+        Assert.Empty(model.QueryGuideAttr(1, 3));
+        Assert.Equal(2, model.QueryGuideAttrSubstepCount(1));
+        Assert.Equal(0, model.QueryGuideAttrSubstepCount(9));
+    }
+
+    [Fact]
+    public void GuideRecordsCountAndSurviveANewRun()
+    {
+        GameHost.Start();
+        NewRecordMgr();
+        GuideRecordMgr records = GuideRecordMgr.Instance;
+        Assert.Equal(0, records.getGuideStep());
+        records.SetGuideStep(3);
+        records.SetGuideStep(5);
+        records.AddBuyGunTimes(2);
+        records.AddTriggerVehiclerTimes(1);
+        records.AddTriggerVehiclerTimes(1);
+        Assert.True(records.CheckParam("GUIDE_BuyGun_2"));
+        records.AddBuyGunTimes(1);
+        Assert.False(records.CheckParam("GUIDE_BuyGun_2"));
+        Assert.True(records.CheckParam(""));
+        Assert.Throws<ArgumentException>(() => records.CheckCondition("GUIDE_Nothing", 1));
+
+        GameHost.Restart();
+        NewRecordMgr();
+        Assert.Equal(5, GuideRecordMgr.Instance.getGuideStep());
+        Assert.Equal(2, GuideRecordMgr.Instance.getTriggerVehiclerTimes());
+        Assert.Equal(0, GuideRecordMgr.Instance.getTrrigeMedicalKitTimes());
+        Assert.False(GuideRecordMgr.Instance.CheckCondition("GUIDE_BuyGun", 2));
+    }
+
+    /// <summary>The record manager is created lazily once per process; a new run starts without it.</summary>
+    static void NewRecordMgr()
+    {
+        typeof(GuideRecordMgr).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+}

@@ -14,10 +14,28 @@ public class Client : LuaClient
         new SqliteMgr(GetComponent<SimpleSQLManager>());
         new DataCenter();
         new LocalStorageMgr();
+        new UserMgr();
+        new ItemMgr();
+        new CurrencyMgr();
+        new GunMgr();
+        new RoleMgr();
+        new RoleTalentMgr();
+        new LevelPatternMgr();
+        new SdkSys();
+        new BuyMgr();
+        new TipMgr();
         new AssetFileMgr();
         new UIManager(transform.Find("UI Root"));
+        new SoundMgr();
+        SoundMgr.Instance.Init(transform);
+        SoundMgr.Instance.ClipInit();
         new SceneMgr(this);
         new Timer();
+        new Net.HttpHelper(CVar.GetSafeCvar("ServerUrl", "http://127.0.0.1:5080/").String);
+        new OperateCenter();
+        new GuideMgr();
+        new HallSys();
+        new LevelRewardActionMgr();
     }
 
     void Update()

@@ -32,4 +32,12 @@ public class DataCenter
         WeaponDB = db.GetTable<WeaponConfig>(WeaponConfig.tableName);
         HeroDB = db.GetTable<PlayerConfigAttr>(PlayerConfigAttr.tableName);
     }
+
+    /// <summary>
+    /// 穿戴的英雄。
+    /// </summary>
+    public PlayerDataComp GetPlayerDataComp()
+    {
+        return RoleMgr.Instance.GetEquipRole();
+    }
 }

@@ -335,7 +335,7 @@ public class UIBagCommonItem : MonoBehaviour
         UIManager.Instance.BlockInput(true);
         if (curType == 1)
         {
-            UIRoleMgr.Instance.LoadUI(ClosePresent, (int)StorageMgr.StorageShowType.OPEN_STRENGTHEN);
+            UIRoleMgr.Instance.LoadUI(ClosePresent, UIRoleMgr.RoleNeedSelect.talent);
         }
         else if (curType == 2)
         {

@@ -1,5 +1,5 @@
 /// <summary>
-/// 武器表。
+/// 武器表：starter为新玩家自带的枪，onSale为0的枪不出售，maxLevel为满级，weaponModel是模型名。
 /// </summary>
 public class WeaponConfig
 {
@@ -13,4 +13,9 @@ public class WeaponConfig
     public string weaponPic { get; set; }
     public string weaponPieces { get; set; }
     public int weaponType { get; set; }
+    public int starter { get; set; }
+    public int onSale { get; set; }
+    public int quality { get; set; }
+    public int maxLevel { get; set; }
+    public int combat { get; set; }
 }

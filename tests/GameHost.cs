@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,7 +17,7 @@ public static class GameHost
     public static GameObject Start()
     {
         Engine.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameTests");
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameTests", Environment.ProcessId.ToString());
         PlayerPrefs.DeleteAll();
         return Restart();
     }
@@ -25,6 +26,11 @@ public static class GameHost
     public static GameObject Restart()
     {
         Engine.Reset();
+        // A new process starts without the game's singletons, lazily created ones included.
+        foreach (Type type in typeof(Client).Assembly.GetTypes())
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (field.FieldType == type && !field.IsLiteral && !field.IsInitOnly && !type.IsGenericTypeDefinition)
+                    field.SetValue(null, null);
         Output = new StringWriter();
         Console.SetOut(Output);
         GameObject client = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Client"));

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Xunit;
 
 public class GuideTests
@@ -20,7 +19,6 @@ public class GuideTests
     public void GuideRecordsCountAndSurviveANewRun()
     {
         GameHost.Start();
-        NewRecordMgr();
         GuideRecordMgr records = GuideRecordMgr.Instance;
         Assert.Equal(0, records.getGuideStep());
         records.SetGuideStep(3);
@@ -35,16 +33,9 @@ public class GuideTests
         Assert.Throws<ArgumentException>(() => records.CheckCondition("GUIDE_Nothing", 1));
 
         GameHost.Restart();
-        NewRecordMgr();
         Assert.Equal(5, GuideRecordMgr.Instance.getGuideStep());
         Assert.Equal(2, GuideRecordMgr.Instance.getTriggerVehiclerTimes());
         Assert.Equal(0, GuideRecordMgr.Instance.getTrrigeMedicalKitTimes());
         Assert.False(GuideRecordMgr.Instance.CheckCondition("GUIDE_BuyGun", 2));
-    }
-
-    /// <summary>The record manager is created lazily once per process; a new run starts without it.</summary>
-    static void NewRecordMgr()
-    {
-        typeof(GuideRecordMgr).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 }

@@ -12,7 +12,18 @@ public class UIToggle : MonoBehaviour
     bool mValue;
 
     public bool value { get => mValue; set => Set(value); }
-    public void Set(bool state, bool notify = true) { mValue = state; }
+    // Toggles under one parent form one group (as the game's views set them up): turning one on
+    // turns its siblings off.
+    public void Set(bool state, bool notify = true)
+    {
+        mValue = state;
+        if (!state || transform.parent == null) return;
+        foreach (Transform sibling in transform.parent)
+        {
+            UIToggle other = sibling.GetComponent<UIToggle>();
+            if (other != null && other != this) other.mValue = false;
+        }
+    }
 
     void OnClick() { Set(true); }
 }

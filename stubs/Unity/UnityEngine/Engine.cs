@@ -382,4 +382,4 @@ namespace UnityEngine.SceneManagement
     }
 }
 
-namespace UnityEngine.UI { }
+namespace UnityEngine.UI { internal class Placeholder { } }

@@ -1,0 +1,35 @@
+namespace tf
+{
+    /// <summary>
+    /// 协议号：每个回复号是它的请求号加一。
+    /// </summary>
+    public enum CSCmdType
+    {
+        GET_SERVER_TIME_REQ = 1001,
+        GET_SERVER_TIME_RES = 1002,
+        CS_QUERY_RANK_REQ = 1003,
+        CS_QUERY_RANK_RES = 1004,
+        CS_UPLOAD_SCORE_REQ = 1005,
+        CS_UPLOAD_SCORE_RES = 1006,
+        CS_GET_ACTIVE_REWARD_REQ = 1007,
+        CS_GET_ACTIVE_REWARD_RES = 1008,
+        CS_RAND_NAME_REQ = 1009,
+        CS_RAND_NAME_RES = 1010,
+        CS_UPLOAD_USER_PHONE_REQ = 1011,
+        CS_UPLOAD_USER_PHONE_RES = 1012,
+        CS_LUCK_DRAW_REQ = 1013,
+        CS_LUCK_DRAW_RES = 1014,
+        CS_GET_ACTIVEINFO_REQ = 1015,
+        CS_GET_ACTIVEINFO_RES = 1016,
+        CS_GET_ACTIVE_CENTER_REQ = 1017,
+        CS_GET_ACTIVE_CENTER_RES = 1018,
+        CS_QUERY_MYRANK_REQ = 1019,
+        CS_QUERY_MYRANK_RES = 1020,
+        CS_QUERY_SCUFFLE_BOX_REQ = 1021,
+        CS_QUERY_SCUFFLE_BOX_RES = 1022,
+        CS_DOUBLETAP_QUERY_REQ = 1023,
+        CS_DOUBLETAP_QUERY_RES = 1024,
+        CS_GET_DOUBLETAP_RECORD_REQ = 1025,
+        CS_GET_DOUBLETAP_RECORD_RES = 1026,
+    }
+}

@@ -1,0 +1,135 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class GuideOverlayTests
+{
+    /// <summary>GuideRecordMgr and SignMgr are created lazily once per process; a new run starts without them.</summary>
+    internal static void ResetLazyMgrs()
+    {
+        typeof(GuideRecordMgr).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(SignMgr).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    static UIGuide ShowStep(int step)
+    {
+        GameHost.Start();
+        ResetLazyMgrs();
+        GuideRecordMgr.Instance.SetGuideStep(step);
+        GuideMgr.Instance.DoInstruction();
+        return GuideMgr.Instance.uiGuide;
+    }
+
+    static Transform T(UIGuide g, string path) { return g.transform.Find(path); }
+
+    /// <summary>Which of the overlay's pieces are shown (they and their parents below the root active), in a fixed order.</summary>
+    static string Shown(UIGuide g)
+    {
+        string shown = "";
+        foreach (string p in new[] { "fingers", "bg", "content", "tip", "tip/arrow", "notice", "ef_xiangshang", "ef_dianji_kaihuo",
+            "Kuang", "line", "efui_pingmushansuo1", "efui_pingmushansuo2", "efui_pingmushansuo3", "blackbg", "fingersClick" })
+            if (T(g, p).gameObject.activeSelf && (p != "tip/arrow" || T(g, "tip").gameObject.activeSelf)) shown += p + " ";
+        return shown.Trim();
+    }
+
+    static void AssertTip(UIGuide g, float x, float y, float arrowX, float arrowY, float angle)
+    {
+        Assert.Equal(new Vector3(x, y, 0), T(g, "tip").localPosition);
+        Assert.Equal(new Vector3(arrowX, arrowY, 0), T(g, "tip/arrow").localPosition);
+        Assert.Equal(angle, T(g, "tip/arrow").eulerAngles.z);
+    }
+
+    [Fact]
+    public void StepShowsEachSubStepThenMovesOn()
+    {
+        UIGuide g = ShowStep(10);
+        Assert.True(g.gameObject.activeSelf);
+        Assert.Equal("fingers bg tip tip/arrow notice efui_pingmushansuo2", Shown(g));
+        Assert.Equal(400, T(g, "tip").GetComponent<UISprite>().width);
+        Assert.Equal(200, T(g, "tip").GetComponent<UISprite>().height);
+        Assert.Equal("点这里开火", T(g, "tip/tiplabel").GetComponent<UILabel>().text);
+        Assert.Equal(400, T(g, "tip/tiplabel").GetComponent<UILabel>().width);
+        AssertTip(g, 400, -50, -200, 0, 180);
+        Assert.Equal("敌人来了", T(g, "notice/noticebg/Label").GetComponent<UILabel>().text);
+        TweenPosition tween = T(g, "fingers").GetComponent<TweenPosition>();
+        Assert.True(tween.enabled);
+        Assert.Equal(new Vector3(0, -100, 0), T(g, "fingers").localPosition);
+        Assert.Equal(new Vector3(200, -100, 0), tween.to);
+        Engine.Frames(15);
+        Assert.InRange(T(g, "fingers").localPosition.x, 50f, 150f);
+
+        GuideMgr.Instance.FinishInstruction();
+        Assert.False(g.gameObject.activeSelf);
+        Assert.Equal(10, GuideRecordMgr.Instance.getGuideStep());
+        HallSys.Instance.ShowMainUI();
+        GuideMgr.Instance.DoInstruction();
+        Assert.Same(g, GuideMgr.Instance.uiGuide);
+        Assert.Single(GameObject.Find("Client/UI Root").GetComponentsInChildren<UIGuide>(true));
+        // the tip box sits below the main menu's sign-in icon (a 100x100 widget at the centre)
+        Assert.Equal("fingers content tip tip/arrow blackbg", Shown(g));
+        AssertTip(g, 82, -200, -82, 50, 90);
+        Assert.Equal("签到领奖励", T(g, "content/content_label").GetComponent<UILabel>().text);
+        Assert.Equal(350, T(g, "content/content_label").GetComponent<UILabel>().width);
+        Assert.Equal(new Vector3(-370, 0, 0), T(g, "content").localPosition);
+        Assert.Equal(new Vector3(-200, -60, 0), T(g, "content/man_head").localPosition);
+        Assert.False(tween.enabled);
+        Assert.Equal(new Vector3(150, 80, 0), T(g, "fingers").localPosition);
+        Engine.Frames(80);
+        Assert.True(T(g, "content").gameObject.activeSelf);
+        Engine.Frames(15);
+        Assert.Equal("fingers tip tip/arrow blackbg", Shown(g));
+
+        GuideMgr.Instance.FinishInstruction();
+        Assert.Equal(11, GuideRecordMgr.Instance.getGuideStep());
+    }
+
+    [Fact]
+    public void TipBoxFollowsA3DObjectAndEachArrowType()
+    {
+        GameHost.Start();
+        new GameObject("Target").transform.position = new Vector3(100, 50, 0);
+        ResetLazyMgrs();
+        GuideRecordMgr.Instance.SetGuideStep(11);
+        GuideMgr.Instance.DoInstruction();
+        UIGuide g = GuideMgr.Instance.uiGuide;
+        Assert.Equal("tip efui_pingmushansuo3", Shown(g));
+        Assert.Equal(new Vector3(100, 50, 0), T(g, "tip").localPosition);
+
+        GuideMgr.Instance.FinishInstruction();
+        float[][] expected = { new float[] { -200, 0, 100, 0, 0 }, new float[] { -32, -150, 32, 50, 90 },
+            new float[] { 32, 150, -32, -50, -90 }, new float[] { -32, 150, 32, -50, -90 } };
+        foreach (float[] e in expected)
+        {
+            GuideMgr.Instance.DoInstruction();
+            Assert.Equal("tip tip/arrow", Shown(g));
+            AssertTip(g, e[0], e[1], e[2], e[3], e[4]);
+            GuideMgr.Instance.FinishInstruction();
+        }
+        Assert.Equal(13, GuideRecordMgr.Instance.getGuideStep());
+        GuideMgr.Instance.DoInstruction();
+        GuideMgr.Instance.FinishInstruction();
+        Assert.False(g.gameObject.activeSelf);
+        Assert.Equal(13, GuideRecordMgr.Instance.getGuideStep());
+    }
+
+    [Fact]
+    public void NoRowNoOverlayInitHidesClearDestroys()
+    {
+        UIGuide g = ShowStep(0);
+        Assert.Null(g);
+        GuideMgr.Instance.FinishInstruction();
+        Assert.Equal(0, GuideRecordMgr.Instance.getGuideStep());
+
+        GuideRecordMgr.Instance.SetGuideStep(10);
+        GuideMgr.Instance.DoInstruction();
+        g = GuideMgr.Instance.uiGuide;
+        g.InitUI();
+        Assert.False(g.gameObject.activeSelf);
+        Assert.Equal("", Shown(g));
+        g.ClearUI();
+        Engine.Frame();
+        Assert.True(g == null);
+        GuideMgr.Instance.DoInstruction();
+        Assert.True(GuideMgr.Instance.uiGuide != null && GuideMgr.Instance.uiGuide.gameObject.activeSelf);
+    }
+}

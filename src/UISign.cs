@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -27,7 +26,7 @@ public class UISign : UIBase
     }
 
     /// <summary>
-    /// 刷新已签到的天数和签到按钮
+    /// 刷新已签到的天数；签到按钮在可签到时显示
     /// </summary>
     public void UISucUpdate()
     {
@@ -37,17 +36,7 @@ public class UISign : UIBase
             days[i].SetActive(i < dayIndex);
         }
         lblDays.text = string.Format("已签到{0}天", dayIndex);
-        btnSign.SetActive(CanSign());
-    }
-
-    /// <summary>
-    /// 七天未签满且今天还没签到时可签到
-    /// </summary>
-    bool CanSign()
-    {
-        if (SignMgr.Instance.dayIndex >= days.Length) return false;
-        string last = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_SignDay).LoadUpTeim();
-        return string.IsNullOrEmpty(last) || UnGfx.DateDiffDay(DateTime.Now, Convert.ToDateTime(last)) >= 1;
+        btnSign.SetActive(SignMgr.Instance.isShow);
     }
 
     void OnClickSign(GameObject go)

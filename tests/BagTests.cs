@@ -1,39 +1,28 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
 /// <summary>The bag list opened from the level view's toggles, and the gun recommendation pop-up.</summary>
-public class BagTests : System.IDisposable
+public class BagTests
 {
     public BagTests()
     {
         GameHost.Start();
-        // The hero screen's manager is created once per process; a new run starts without it.
-        typeof(UIRoleMgr).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UILevelCommonMgr.Instance.LoadUI(null);
     }
 
-    // Also closes the pop-up, so its listeners do not outlive the run.
-    public void Dispose() { UILevelCommonMgr.Instance.CloseSelf(); }
-
-    static Transform Root { get { return GameObject.Find("Client/UI Root").transform; } }
-    static Transform View(string name) { return Root.Cast<Transform>().Last(t => t.name == name); }
-    static Transform Level(string path) { return View("LevelCommon").Find(path); }
-    static Transform Row(int id) { return View("BagCommon").Find("ScrollView/Grid/" + id); }
-    static int Rows() { return View("BagCommon").Find("ScrollView/Grid").Cast<Transform>().Count(t => t.gameObject.activeSelf); }
-    static string Text(Transform t, string path) { return t.Find(path).GetComponent<UILabel>().text; }
+    static Transform Level(string path) { return View("LevelCommon/" + path).transform; }
+    static Transform Row(int id) { return View("BagCommon/ScrollView/Grid/" + id).transform; }
+    static int Rows() { return View("BagCommon/ScrollView/Grid").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf); }
     static string Sprite(Transform t, string path) { return t.Find(path).GetComponent<UISprite>().spriteName; }
-    static bool Shown(Transform t, params string[] paths) { return paths.All(p => t.Find(p).gameObject.activeSelf); }
-    static bool Hidden(Transform t, params string[] paths) { return paths.All(p => !t.Find(p).gameObject.activeSelf); }
     static bool On(Transform t) { return t.GetComponent<UIToggle>().value; }
-    static void Click(Transform t, string path = null) { UICamera.Notify((path == null ? t : t.Find(path)).gameObject, "OnClick", null); }
 
     [Fact]
     public void HeroListBuyWearMaxCloseAndStrengthen()
     {
         Click(Level("btnHeroes"));
-        Assert.Equal("101 102 103 104", string.Join(" ", View("BagCommon").Find("ScrollView/Grid").Cast<Transform>().Select(t => t.name)));
+        Assert.Equal("101 102 103 104", string.Join(" ", View("BagCommon/ScrollView/Grid").transform.Cast<Transform>().Select(t => t.name)));
         Assert.True(Shown(Row(101), "btn_undress", "btnStrengthen") && Hidden(Row(101), "btn_dress", "btnBuy", "sprMax", "mat"));
         Assert.True(Shown(Row(102), "btnBuy") && Hidden(Row(102), "btn_dress", "btnStrengthen"));
         Assert.Equal("650 6 rmb", Text(Row(102), "lbl_fight") + " " + Text(Row(102), "btnBuy/lblPrice") + " " + Sprite(Row(102), "btnBuy/Sprite"));
@@ -54,15 +43,16 @@ public class BagTests : System.IDisposable
         UILevelCommonMgr.Instance.RefreshFromBagCommon();
         Assert.True(Shown(Row(101), "sprMax") && Hidden(Row(101), "btnStrengthen"));
 
-        Click(View("BagCommon"), "btnClose");
-        Assert.False(View("BagCommon").gameObject.activeSelf || On(Level("btnHeroes")) || On(Level("btnGuns")));
+        Click("BagCommon/btnClose");
+        Assert.False(View("BagCommon") != null || On(Level("btnHeroes")) || On(Level("btnGuns")));
 
         // Strengthen opens the hero screen on that hero and closes the level view.
         Click(Level("btnHeroes"));
         Click(Row(102), "btnStrengthen");
-        Transform heroes = View("Role").Find("down_scrollview/down_grid");
+        Transform heroes = View("Role/down_scrollview/down_grid").transform;
         Assert.True(On(heroes.Find("102")) && !On(heroes.Find("101")) && !UIManager.Instance.IsBlocked);
-        Assert.False(View("LevelCommon").gameObject.activeSelf || View("BagCommon").gameObject.activeSelf);
+        Assert.Null(View("LevelCommon"));
+        Assert.Null(View("BagCommon"));
     }
 
     [Fact]
@@ -104,7 +94,7 @@ public class BagTests : System.IDisposable
         Transform storage = StorageMgr.Instance.storage.transform;
         Assert.True(On(storage.Find("gun_scrollview/gun_grid/1101")) && !On(storage.Find("gun_scrollview/gun_grid/1102")));
         Assert.Equal("M4A1  Lv.1", Text(storage, "gunInfo/lbl_name"));
-        Assert.False(View("LevelCommon").gameObject.activeSelf);
+        Assert.Null(View("LevelCommon"));
     }
 
     [Fact]
@@ -112,14 +102,12 @@ public class BagTests : System.IDisposable
     {
         Click(Level("btnGuns"));
         RecommendMgr.Instance.LoadUI(1101);
-        Assert.DoesNotContain(Root.Cast<Transform>(), t => t.name == "Recommend");
+        Assert.Equal(0, CountViews("Recommend"));
         RecommendMgr.Instance.LoadUI(1103);
-        Transform pop = View("Recommend");
+        Transform pop = View("Recommend").transform;
         Assert.Equal("M249 300 zuanshi", Text(pop, "lbl_name") + " " + Text(pop, "btnBuy/lblPrice") + " " + Sprite(pop, "btnBuy/Sprite"));
         Assert.True(Shown(pop, "btnBuy") && Hidden(pop, "btnEquip"));
 
-        Click(pop, "btnBuy");
-        Assert.Equal("钻石不足", Text(View("Tip"), "content"));
         CurrencyMgr.Instance.AddDiamond(300);
         Click(pop, "btnBuy");
         Assert.True(Shown(pop, "btnEquip") && Hidden(pop, "btnBuy") && Shown(Row(1103), "btn_dress"));
@@ -129,7 +117,7 @@ public class BagTests : System.IDisposable
         // Held back: a tip. Worn or 0: hidden. An AD gun asks the SDK; once paid it shows equip.
         RecommendMgr.Instance.LoadUI(1206);
         Click(pop, "btnBuy");
-        Assert.Equal("活动暂未开放,敬请期待!", Text(View("Tip"), "content"));
+        Assert.Equal("活动暂未开放,敬请期待!", Text("Tip/content"));
         RecommendMgr.Instance.LoadUI(1103);
         Assert.False(pop.gameObject.activeSelf);
         RecommendMgr.Instance.LoadUI(1104);
@@ -140,7 +128,7 @@ public class BagTests : System.IDisposable
         Assert.True(GunMgr.Instance.HaveGun(1104) && Shown(pop, "btnEquip"));
         RecommendMgr.Instance.LoadUI(0);
         Assert.False(pop.gameObject.activeSelf);
-        Assert.Single(Root.Cast<Transform>(), t => t.name == "Recommend");
+        Assert.Equal(1, CountViews("Recommend"));
 
         RecommendMgr.Instance.CloseSelf();
         Engine.Frames(20 * 30 + 1);

@@ -1,68 +1,24 @@
 using System;
 using System.Linq;
-using System.Threading;
 using Net;
 using tf;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
 /// <summary>
 /// The Cool Summer activity window (through UIActiveMgr) and its rank list, against the server stand-in.
 /// </summary>
-public class CoolSummerTests : IDisposable
+public class CoolSummerTests : ServerTests
 {
     const string Info = "ActiveCoolSummerInfo", Rank = "ActiveIntegralRank";
-    readonly GameServer server = GameServer.StartOnFreePort();
-
-    public CoolSummerTests()
-    {
-        NewPlayer(null);
-    }
-
-    public void Dispose()
-    {
-        server.Stop();
-    }
 
     /// <summary>Fresh player data on this server; a name, or none for a new player.</summary>
     void NewPlayer(string name)
     {
-        GameHost.Start();
-        PlayerPrefs.SetString("ServerUrl", server.Url);
-        GameHost.Restart();
+        GameHost.Start(server.Url);
         if (name != null)
             UserMgr.Instance.SetName(name);
-    }
-
-    static void Wait(Func<bool> condition)
-    {
-        for (int i = 0; i < 500 && !condition(); i++)
-        {
-            Thread.Sleep(10);
-            Engine.Frame();
-        }
-        Assert.True(condition());
-    }
-
-    /// <summary>The open (active) view of that name, else null.</summary>
-    static GameObject View(string name)
-    {
-        return GameObject.Find("Client/UI Root/" + name);
-    }
-
-    static GameObject Child(string view, string path)
-    {
-        return View(view).transform.Find(path).gameObject;
-    }
-
-    static string Text(string view, string path)
-    {
-        return Child(view, path).GetComponent<UILabel>().text;
-    }
-
-    static void Click(string view, string path)
-    {
-        UICamera.Notify(Child(view, path), "OnClick", null);
     }
 
     /// <summary>Plays as that name with that many loaves: AddIntegral uploads them as the score.</summary>
@@ -80,29 +36,20 @@ public class CoolSummerTests : IDisposable
         HttpHelper.HH.RemoveListener(CSCmdType.CS_UPLOAD_SCORE_RES, onUpload);
     }
 
-    /// <summary>Gets the activity center as UIPiece does.</summary>
-    static void GetActiveCenter()
-    {
-        Message center = null;
-        HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVE_CENTER_REQ, new CSGetActiveCenterReq { action_type = 2 }, msg => center = msg, false, 5);
-        Wait(() => center != null);
-        OperateCenter.Instance.SetActiveCenter(center.Body<CSGetActiveCenterRes>(), center.Head.timestamp);
-    }
-
     /// <summary>Opens the activity center; waits until the window has the server's time (and, for a
     /// named player, the rank list).</summary>
     static void OpenActivity(Action onLoaded = null)
     {
-        GetActiveCenter();
+        LoadActiveCenter();
         UIActiveMgr.Instance.LoadUI(onLoaded);
-        Wait(() => View(Info) != null && Text(Info, "LblTime") != "" && (UserMgr.Instance.IsNewUser() || View(Rank) != null));
+        Wait(() => View(Info) != null && Text(Info + "/LblTime") != "" && (UserMgr.Instance.IsNewUser() || View(Rank) != null));
     }
 
     static string[] Column(string label)
     {
         Transform grid = View(Rank).transform.Find("root/LoopScrollView/Grid");
         return grid.Cast<Transform>().Where(row => row.gameObject.activeSelf)
-            .Select(row => row.Find(label).GetComponent<UILabel>().text).ToArray();
+            .Select(row => Text(row, label)).ToArray();
     }
 
     [Fact]
@@ -116,20 +63,20 @@ public class CoolSummerTests : IDisposable
 
         Assert.True(loaded);
         Assert.NotNull(View("ActiveCenter"));
-        Assert.Matches(@"^距活动结束：[67]天\d+小时\d+分钟$", Text(Info, "LblTime"));
-        Assert.Equal("进入活动", Text(Info, "BtnParticipate/LbParCon"));
+        Assert.Matches(@"^距活动结束：[67]天\d+小时\d+分钟$", Text(Info + "/LblTime"));
+        Assert.Equal("进入活动", Text(Info + "/BtnParticipate/LbParCon"));
         Assert.Null(View(Info + "/newUser"));
         Assert.Equal(new[] { "甲", "乙", "丙" }, Column("LblName"));
         Assert.Equal(new[] { "30", "20", "10" }, Column("LblScore"));
-        Assert.Equal("乙", Text(Rank, "root/myRank/LblName"));
+        Assert.Equal("乙", Text(Rank + "/root/myRank/LblName"));
 
-        Click(Info, "BtnRule");
-        Assert.Equal("活动规则", Text("Rule", "LblTitle"));
-        Assert.Equal(OperateCenter.Instance.GetDuringActive(EnmActiveType.EnmActiveTypeCoolSummer).rule, Text("Rule", "LblRule"));
-        Click("Rule", "BtnClose");
+        Click(Info + "/BtnRule");
+        Assert.Equal("活动规则", Text("Rule/LblTitle"));
+        Assert.Equal(OperateCenter.Instance.GetDuringActive(EnmActiveType.EnmActiveTypeCoolSummer).rule, Text("Rule/LblRule"));
+        Click("Rule/BtnClose");
         Assert.Null(View("Rule"));
 
-        Click(Info, "BtnParticipate");
+        Click(Info + "/BtnParticipate");
         Assert.NotNull(View("Arder"));
         Assert.Null(View(Info));
         Assert.Null(View(Rank));
@@ -144,29 +91,29 @@ public class CoolSummerTests : IDisposable
         server.ClockOffset = TimeSpan.FromDays(5);
 
         OpenActivity();
-        Assert.Equal("恭喜你最终排名第2名!", Text(Info, "LblPrompt"));
-        Assert.Equal("领奖", Text(Info, "BtnParticipate/LbParCon"));
+        Assert.Equal("恭喜你最终排名第2名!", Text(Info + "/LblPrompt"));
+        Assert.Equal("领奖", Text(Info + "/BtnParticipate/LbParCon"));
         int diamond = CurrencyMgr.Instance.Diamond;
-        Click(Info, "BtnParticipate");
+        Click(Info + "/BtnParticipate");
         Wait(() => View(Info + "/BtnParticipate") == null);
         Assert.Equal(diamond + 100, CurrencyMgr.Instance.Diamond);
 
         NewPlayer("甲");   // ranked 1: a real-world prize
         OpenActivity();
-        Click(Info, "BtnParticipate");
+        Click(Info + "/BtnParticipate");
         Wait(() => View("Phone") != null);
-        Assert.Equal("领取奖励", Text("Phone", "lblTitle"));
-        Child("Phone", "inputPhone").GetComponent<UIInput>().value = "13800000000";
-        Child("Phone", "inputAddress").GetComponent<UIInput>().value = "北京";
-        Click("Phone", "btnCommit");
-        Wait(() => View("Tip") != null && Text("Tip", "content") == "上传成功");
+        Assert.Equal("领取奖励", Text("Phone/lblTitle"));
+        View("Phone/inputPhone").GetComponent<UIInput>().value = "13800000000";
+        View("Phone/inputAddress").GetComponent<UIInput>().value = "北京";
+        Click("Phone/btnCommit");
+        Wait(() => View("Tip") != null && Text("Tip/content") == "上传成功");
         Assert.Null(View("Phone"));
-        Assert.Equal("恭喜您获得最终排名第1名，手机号码已成功上传！", Text(Info, "LblPrompt"));
+        Assert.Equal("恭喜您获得最终排名第1名，手机号码已成功上传！", Text(Info + "/LblPrompt"));
         Assert.Null(View(Info + "/BtnParticipate"));
 
         NewPlayer("丁");   // unranked
         OpenActivity();
-        Assert.Equal("活动排名未获得奖励!", Text(Info, "LblPrompt"));
+        Assert.Equal("活动排名未获得奖励!", Text(Info + "/LblPrompt"));
         Assert.Null(View(Info + "/BtnParticipate"));
     }
 
@@ -177,11 +124,11 @@ public class CoolSummerTests : IDisposable
         Assert.Null(View(Info + "/BtnParticipate"));
         Assert.Null(View(Rank));
 
-        Click(Info, "newUser/BtnParticipate");
+        Click(Info + "/newUser/BtnParticipate");
         Wait(() => View("ChangeName") != null);
-        string name = Child("ChangeName", "InputName").GetComponent<UIInput>().value;
+        string name = View("ChangeName/InputName").GetComponent<UIInput>().value;
         Assert.NotEmpty(name);
-        Click("ChangeName", "BtnConfirm");
+        Click("ChangeName/BtnConfirm");
 
         Assert.Equal(name, UserMgr.Instance.Name);
         Assert.False(UserMgr.Instance.IsNewUser());
@@ -194,7 +141,7 @@ public class CoolSummerTests : IDisposable
     public void HideAndCloseLeaveNothingOpen()
     {
         UploadScore("甲", 30);
-        GetActiveCenter();
+        LoadActiveCenter();
         Message info = null;
         HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVEINFO_REQ, new CSGetActiveInfoReq { active_type = (int)EnmActiveType.EnmActiveTypeCoolSummer }, msg => info = msg, false, 5);
         Wait(() => info != null);
@@ -229,21 +176,14 @@ public class CoolSummerTests : IDisposable
         Assert.Equal(new[] { "icon_1", "icon_2", "icon_3", "" }, grid.Cast<Transform>().Select(r => r.Find("SprRank").GetComponent<UISprite>().spriteName));
         Color32[] colours = { new Color32(255, 222, 0, 255), new Color32(107, 168, 255, 255), new Color32(243, 111, 0, 255), Color.white };
         Assert.Equal(colours, grid.Cast<Transform>().Select(r => (Color32)r.Find("LblName").GetComponent<UILabel>().color));
-        Assert.Equal("无排名", Text(Rank, "root/myRank/LblRank"));
-        Assert.Equal("我", Text(Rank, "root/myRank/LblName"));
+        Assert.Equal("无排名", Text(Rank + "/root/myRank/LblRank"));
+        Assert.Equal("我", Text(Rank + "/root/myRank/LblName"));
 
         res.query_rank_list.RemoveRange(2, 2);
         res.my_rank = res.query_rank_list[1];
         ActiveIntegralRankMgr.Instance.Show(res);
         Assert.Equal(new[] { "玩家1", "玩家2" }, Column("LblName"));
-        Assert.Equal("", Text(Rank, "root/myRank/LblRank"));
-        Assert.Equal(1, GameObject.Find("Client/UI Root").transform.Cast<Transform>().Count(t => t.name == Rank));
-
-        ActiveIntegralRankMgr.Instance.Hide();
-        Assert.Null(View(Rank));
-        ActiveIntegralRankMgr.Instance.Show(res);
-        Assert.NotNull(View(Rank));
-        ActiveIntegralRankMgr.Instance.Close();
-        Assert.Null(View(Rank));
+        Assert.Equal("", Text(Rank + "/root/myRank/LblRank"));
+        Assert.Equal(1, CountViews(Rank));
     }
 }

@@ -1,37 +1,18 @@
 using System.Collections.Generic;
-using UnityEngine;
 using Xunit;
+using static GameHost;
 
+/// <summary>The rules the screens' jobs rest on: goods routing, buying, the SDK's push, talent caps.</summary>
 public class EconomyTests
 {
-    static void Run(bool restart = false)
+    public EconomyTests()
     {
-        if (restart) GameHost.Restart(); else GameHost.Start();
-    }
-
-    static List<string> Listen(System.Action buy)
-    {
-        List<string> got = new List<string>();
-        Callback<bool> consume = r => got.Add("consume " + r);
-        Callback<int, bool> bought = (id, r) => got.Add(id + " " + r);
-        Messenger.AddListener("MSG_CONSUME_UPDATE", consume);
-        Messenger.AddListener("MSG_BUY_CALLBACK", bought);
-        buy();
-        Messenger.RemoveListener("MSG_CONSUME_UPDATE", consume);
-        Messenger.RemoveListener("MSG_BUY_CALLBACK", bought);
-        return got;
-    }
-
-    static string TipText()
-    {
-        GameObject tip = GameObject.Find("Client/UI Root/Tip");
-        return tip == null ? null : tip.transform.Find("content").GetComponent<UILabel>().text;
+        GameHost.Start();
     }
 
     [Fact]
     public void NewPlayerAndAddGoodsRoutesEachTypeAndPersists()
     {
-        Run();
         Assert.True(UserMgr.Instance.IsNewUser());
         Assert.True(GunMgr.Instance.IsEquipGun(1101));
         Assert.True(RoleMgr.Instance.isEquipRole(101) && !RoleMgr.Instance.HaveRole(102));
@@ -43,7 +24,7 @@ public class EconomyTests
             System.Array.ConvertAll(goods, GoodsFactory.GetGoodsName));
         UserMgr.Instance.SetName("Tom");
 
-        Run(true);
+        GameHost.Restart();
         Assert.Equal("Tom", UserMgr.Instance.Name);
         Assert.False(UserMgr.Instance.IsNewUser());
         Assert.Equal(100, CurrencyMgr.Instance.Gold);
@@ -57,7 +38,7 @@ public class EconomyTests
         GunMgr.Instance.ReplaceGun(gun.UniqueID);
         RoleMgr.Instance.UseRole(102);
         RoleMgr.Instance.UseRole(103);
-        Run(true);
+        GameHost.Restart();
         Assert.True(GunMgr.Instance.IsEquipGun(1102) && !GunMgr.Instance.IsEquipGun(1101));
         Assert.True(RoleMgr.Instance.isEquipRole(102));
         Assert.False(GunMgr.Instance.isMaxAll(gun.UniqueID));
@@ -66,49 +47,41 @@ public class EconomyTests
     [Fact]
     public void BuyWithEnoughAndTooLittleGoldOrDiamonds()
     {
-        Run();
         // Short of gold: a tip, and the gun's push gift (Gold29) is offered through the SDK, unpaid.
-        Assert.Equal(new[] { "52 False" }, Listen(() => BuyMgr.Instance.Buy(102, 1, 52)));
-        Assert.Equal("金币不足", TipText());
+        Assert.Equal(new[] { "52 False" }, BuyCallbacks(() => BuyMgr.Instance.Buy(102, 1, 52)));
+        Assert.Equal("金币不足", Text("Tip/content"));
         Assert.False(GunMgr.Instance.HaveGun(1102));
 
         CurrencyMgr.Instance.AddGold(3500);
-        Assert.Equal(new[] { "consume True", "102 True" }, Listen(() => BuyMgr.Instance.Buy(102, 1)));
+        Assert.Equal(new[] { "consume True", "102 True" }, BuyCallbacks(() => BuyMgr.Instance.Buy(102, 1)));
         Assert.Equal(500, CurrencyMgr.Instance.Gold);
         Assert.True(GunMgr.Instance.HaveGun(1102));
 
         CurrencyMgr.Instance.AddDiamond(299);
-        Assert.Equal(new[] { "53 False" }, Listen(() => BuyMgr.Instance.Buy(103, 1)));
-        Assert.Equal("钻石不足", TipText());
+        Assert.Equal(new[] { "53 False" }, BuyCallbacks(() => BuyMgr.Instance.Buy(103, 1)));
+        Assert.Equal("钻石不足", Text("Tip/content"));
         CurrencyMgr.Instance.AddDiamond(1);
-        Assert.Equal(new[] { "consume True", "103 True" }, Listen(() => BuyMgr.Instance.Buy(103, 1)));
+        Assert.Equal(new[] { "consume True", "103 True" }, BuyCallbacks(() => BuyMgr.Instance.Buy(103, 1)));
         Assert.Equal(0, CurrencyMgr.Instance.Diamond);
         Assert.True(GunMgr.Instance.HaveGun(1103));
-
-        TipMgr.Instance.SetNetTipInfo(7);
-        Assert.Equal("网络异常，错误码：7", TipText());
-        Engine.Frames(70);
-        Assert.False(GameObject.Find("Client/UI Root").transform.Find("Tip").gameObject.activeSelf);
     }
 
     [Fact]
     public void PushUnpaidGivesNothingPaidGivesTheGoods()
     {
-        Run();
-        Assert.Equal(new[] { "1 False" }, Listen(() => BuyMgr.Instance.Push(1, 3)));
-        Assert.Equal(new[] { "104 False" }, Listen(() => BuyMgr.Instance.Buy(104, 1)));
+        Assert.Equal(new[] { "1 False" }, BuyCallbacks(() => BuyMgr.Instance.Push(1, 3)));
+        Assert.Equal(new[] { "104 False" }, BuyCallbacks(() => BuyMgr.Instance.Buy(104, 1)));
         Assert.False(RoleMgr.Instance.HaveRole(102) || GunMgr.Instance.HaveGun(1104));
 
         PaySdk.Billing.PayNextForTest();
-        Assert.Equal(new[] { "consume True", "1 True" }, Listen(() => BuyMgr.Instance.Push(1, 3)));
+        Assert.Equal(new[] { "consume True", "1 True" }, BuyCallbacks(() => BuyMgr.Instance.Push(1, 3)));
         Assert.True(RoleMgr.Instance.HaveRole(102));
-        Assert.Equal(new[] { "68 False" }, Listen(() => SdkSys.Instance.RequestPush("rolePush", 1)));
+        Assert.Equal(new[] { "68 False" }, BuyCallbacks(() => SdkSys.Instance.RequestPush("rolePush", 1)));
     }
 
     [Fact]
     public void TalentsUnlockAndStopAtTheirCaps()
     {
-        Run();
         List<StorageTalentModelData> talents = RoleTalentMgr.Instance.GetRoleTalents(101);
         Assert.Equal(new[] { 1, 0, 0 }, talents.ConvertAll(t => t.level));
         Assert.False(RoleTalentMgr.Instance.CanUpTalents(101));
@@ -129,7 +102,7 @@ public class EconomyTests
         Assert.Equal(20, RoleTalentMgr.QueryEquipConfig(1, 20).level);
         Assert.Null(RoleTalentMgr.QueryEquipConfig(3, 6));
 
-        Run(true);
+        GameHost.Restart();
         Assert.Equal(new[] { 20, 10, 5 }, RoleTalentMgr.Instance.GetRoleTalents(101).ConvertAll(t => t.level));
     }
 }

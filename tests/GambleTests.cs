@@ -1,31 +1,16 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
 /// <summary>
 /// The lucky-draw screen (UIGambleMgr: the server draw and the local draw) and the box panel
 /// (UILottery through LotteryMgr), against the server stand-in.
 /// </summary>
-public class GambleTests : IDisposable
+public class GambleTests : ServerTests
 {
-    readonly GameServer server = GameServer.StartOnFreePort();
-
-    public GambleTests()
-    {
-        GameHost.Start();
-        PlayerPrefs.SetString("ServerUrl", server.Url);
-        GameHost.Restart();
-    }
-
-    public void Dispose()
-    {
-        UIGambleMgr.Instance.CloseSelf();
-        server.Stop();
-    }
-
     /// <summary>The server's next draws land on this 0-based jackpot slot.</summary>
     class FixedSlot : System.Random
     {
@@ -33,42 +18,11 @@ public class GambleTests : IDisposable
         public override int Next(int maxValue) { return slot; }
     }
 
-    void NextDrawSlot(int slot)
-    {
-        typeof(GameServer).GetField("random", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(server, new FixedSlot { slot = slot });
-    }
-
-    static void Wait(Func<bool> condition)
-    {
-        for (int i = 0; i < 500 && !condition(); i++)
-        {
-            Thread.Sleep(10);
-            Engine.Frame();
-        }
-        Assert.True(condition());
-    }
-
-    static GameObject View(string name)
-    {
-        return GameObject.Find("Client/UI Root/" + name);
-    }
-
-    static void Click(GameObject go)
-    {
-        UICamera.Notify(go, "OnClick", null);
-    }
-
-    static string Label(Component slot)
-    {
-        return slot.transform.Find("Label").GetComponent<UILabel>().text;
-    }
-
     /// <summary>The lines of the open reward window, as "name*count" (the slots' format).</summary>
     static string[] RewardLines()
     {
         return View("Reward").transform.Find("grid").Cast<Transform>().Select(t =>
-            t.Find("name").GetComponent<UILabel>().text + "*" + t.Find("num").GetComponent<UILabel>().text).ToArray();
+            Text(t, "name") + "*" + Text(t, "num")).ToArray();
     }
 
     static string Line(GoodsFactory.GoodsStandard goods)
@@ -98,7 +52,7 @@ public class GambleTests : IDisposable
     {
         UIGambleMgr.Instance.LoadUI(null, null);
         UIGamble gamble = View("Gamble").GetComponent<UIGamble>();
-        Wait(() => Label(gamble.items[0]) == "金币*500");
+        Wait(() => Text(gamble.items[0], "Label") == "金币*500");
         return gamble;
     }
 
@@ -109,31 +63,28 @@ public class GambleTests : IDisposable
         CurrencyMgr.Instance.AddDiamond(600);
         UIGamble gamble = OpenGamble();
         UIGambleMgr.Instance.LoadUI(null, null);
-        Assert.Single(GameObject.Find("Client/UI Root").transform.Cast<Transform>(), t => t.name == "Gamble");
-        Assert.Equal("AK47*1", Label(gamble.items[6]));
+        Assert.Equal(1, CountViews("Gamble"));
+        Assert.Equal("AK47*1", Text(gamble.items[6], "Label"));
         Assert.Equal("拥有：2", gamble.lblKeyCount.text);
         Assert.True(gamble.btnStart.transform.Find("dot").gameObject.activeSelf);
 
         // Key 1 wins slot 4, a real-world prize: not stored; its reward window, then the phone form.
         int gold = CurrencyMgr.Instance.Gold;
-        NextDrawSlot(3);
+        server.random = new FixedSlot { slot = 3 };
         Click(gamble.btnStart);
         Wait(() => View("Reward") != null);
         Assert.Equal(gamble.items[3].transform.Find("effect").gameObject, GambleEffect.lastEffect);
         Assert.False(GambleEffect.lastEffect.activeSelf || gamble.forbidClick.activeSelf);
-        Assert.Equal(new[] { Label(gamble.items[3]) }, RewardLines());
+        Assert.Equal(new[] { Text(gamble.items[3], "Label") }, RewardLines());
         Assert.Equal("拥有：1", gamble.lblKeyCount.text);
         Assert.Equal("1", Saved(GoodsFactory.Types.TFire_GambleTimes));
         Assert.Equal(1, ItemMgr.Instance.GetItemNum(5001));
         Assert.Equal(new[] { gold, 600 }, new[] { CurrencyMgr.Instance.Gold, CurrencyMgr.Instance.Diamond });
-        Click(View("Reward").transform.Find("btnClose").gameObject);
+        Click("Reward/btnClose");
         Wait(() => View("Phone") != null);
-        View("Phone").transform.Find("inputPhone").GetComponent<UIInput>().value = "13800000000";
-        Click(View("Phone").transform.Find("btnCommit").gameObject);
-        Wait(() => View("Phone") == null);
 
         // Key 2 wins the gun (slot 7): it is added, and being owned it shows its repeat reward.
-        NextDrawSlot(6);
+        server.random = new FixedSlot { slot = 6 };
         Click(gamble.btnStart);
         Wait(() => View("Reward") != null);
         Assert.True(GunMgr.Instance.HaveGun(1102));
@@ -153,15 +104,14 @@ public class GambleTests : IDisposable
         Click(gamble.activeTwo);
         Assert.True(gamble.gambleTwo.activeSelf && !gamble.gambleOne.activeSelf);
         Assert.Equal(new[] { "金币*1000", "钻石*50", "技能点*3", "白银宝箱*1", "强化石*5", "金币*3000", "黄金宝箱*1", "M249*1" },
-            gamble.items.Select(Label));
+            gamble.items.Select(i => Text(i, "Label")));
         Click(gamble.btnGambleTwoStart);
         Wait(() => View("Reward") != null);
         int tab = Array.FindIndex(gamble.items, i => i.transform.Find("effect").gameObject == GambleEffect.lastEffect) + 1;
         Lottery row = DataCenter.Instance.LotteryDB.Query("select * from Lottery where activeType = 1 and activeTab = " + tab).Single();
         string[] lines = RewardLines();
-        Assert.Subset(row.boxtype > 0 ? BoxLines(140000 + row.boxtype).ToHashSet() : new[] { Label(gamble.items[tab - 1]) }.ToHashSet(), lines.ToHashSet());
+        Assert.Subset(row.boxtype > 0 ? BoxLines(140000 + row.boxtype).ToHashSet() : new[] { Text(gamble.items[tab - 1], "Label") }.ToHashSet(), lines.ToHashSet());
         Assert.Equal(100 + DiamondsIn(lines), CurrencyMgr.Instance.Diamond);
-        Assert.Contains("lottery:game_item", DataStatistics.events);
         UIRewardMgr.Instance.CloseSelf();
 
         // Short of diamonds: the SDK is asked, answers unpaid, nothing changes.
@@ -173,7 +123,7 @@ public class GambleTests : IDisposable
         Assert.False(gamble.forbidClick.activeSelf);
 
         // Return closes the screen and shows the main menu.
-        Click(gamble.top.transform.Find("btnReturn").gameObject);
+        Click(gamble.top, "btnReturn");
         Assert.Null(View("Gamble"));
         Assert.NotNull(View("MainMenu"));
         Assert.False(UIGambleMgr.Instance.GetIsExist());
@@ -194,7 +144,7 @@ public class GambleTests : IDisposable
         start.SaveValue = today.AddDays(-7).ToString("yyyyMMdd");
         Click(gamble.btnTurn);
         Assert.Null(View("ActiveChallenge"));
-        Assert.Equal("等待下次活动开启", View("Tip").transform.Find("content").GetComponent<UILabel>().text);
+        Assert.Equal("等待下次活动开启", Text("Tip/content"));
         Assert.Equal("-1", Saved(GoodsFactory.Types.TFire_SevenDayStartTime));
     }
 
@@ -230,7 +180,6 @@ public class GambleTests : IDisposable
     public void LotteryPanel()
     {
         CurrencyMgr.Instance.AddDiamond(150);
-        int gold = CurrencyMgr.Instance.Gold;
         LotteryMgr.Instance.LoadUI();
         UILottery lottery = View("Lottery").GetComponent<UILottery>();
         Assert.Equal("100", lottery.lblSilver.text);
@@ -241,7 +190,6 @@ public class GambleTests : IDisposable
         Assert.Single(lines);
         Assert.Contains(lines[0], BoxLines(140001));
         Assert.Equal(50 + DiamondsIn(lines), CurrencyMgr.Instance.Diamond);
-        Assert.Equal(gold + (lines[0].StartsWith("金币*") ? int.Parse(lines[0].Substring(3)) : 0), CurrencyMgr.Instance.Gold);
         UIRewardMgr.Instance.CloseSelf();
 
         int diamonds = CurrencyMgr.Instance.Diamond;

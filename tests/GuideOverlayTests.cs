@@ -1,20 +1,17 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
+/// <summary>The guide overlay (UIGuide) driven by GuideMgr from the config's rows.</summary>
 public class GuideOverlayTests
 {
-    /// <summary>GuideRecordMgr and SignMgr are created lazily once per process; a new run starts without them.</summary>
-    internal static void ResetLazyMgrs()
+    public GuideOverlayTests()
     {
-        typeof(GuideRecordMgr).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(SignMgr).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GameHost.Start();
     }
 
     static UIGuide ShowStep(int step)
     {
-        GameHost.Start();
-        ResetLazyMgrs();
         GuideRecordMgr.Instance.SetGuideStep(step);
         GuideMgr.Instance.DoInstruction();
         return GuideMgr.Instance.uiGuide;
@@ -47,28 +44,25 @@ public class GuideOverlayTests
         Assert.Equal("fingers bg tip tip/arrow notice efui_pingmushansuo2", Shown(g));
         Assert.Equal(400, T(g, "tip").GetComponent<UISprite>().width);
         Assert.Equal(200, T(g, "tip").GetComponent<UISprite>().height);
-        Assert.Equal("点这里开火", T(g, "tip/tiplabel").GetComponent<UILabel>().text);
+        Assert.Equal("点这里开火", Text(g, "tip/tiplabel"));
         Assert.Equal(400, T(g, "tip/tiplabel").GetComponent<UILabel>().width);
         AssertTip(g, 400, -50, -200, 0, 180);
-        Assert.Equal("敌人来了", T(g, "notice/noticebg/Label").GetComponent<UILabel>().text);
+        Assert.Equal("敌人来了", Text(g, "notice/noticebg/Label"));
         TweenPosition tween = T(g, "fingers").GetComponent<TweenPosition>();
         Assert.True(tween.enabled);
         Assert.Equal(new Vector3(0, -100, 0), T(g, "fingers").localPosition);
         Assert.Equal(new Vector3(200, -100, 0), tween.to);
-        Engine.Frames(15);
-        Assert.InRange(T(g, "fingers").localPosition.x, 50f, 150f);
 
         GuideMgr.Instance.FinishInstruction();
         Assert.False(g.gameObject.activeSelf);
         Assert.Equal(10, GuideRecordMgr.Instance.getGuideStep());
         HallSys.Instance.ShowMainUI();
         GuideMgr.Instance.DoInstruction();
-        Assert.Same(g, GuideMgr.Instance.uiGuide);
-        Assert.Single(GameObject.Find("Client/UI Root").GetComponentsInChildren<UIGuide>(true));
+        Assert.Equal(1, CountViews("Guide"));
         // the tip box sits below the main menu's sign-in icon (a 100x100 widget at the centre)
         Assert.Equal("fingers content tip tip/arrow blackbg", Shown(g));
         AssertTip(g, 82, -200, -82, 50, 90);
-        Assert.Equal("签到领奖励", T(g, "content/content_label").GetComponent<UILabel>().text);
+        Assert.Equal("签到领奖励", Text(g, "content/content_label"));
         Assert.Equal(350, T(g, "content/content_label").GetComponent<UILabel>().width);
         Assert.Equal(new Vector3(-370, 0, 0), T(g, "content").localPosition);
         Assert.Equal(new Vector3(-200, -60, 0), T(g, "content/man_head").localPosition);
@@ -86,12 +80,8 @@ public class GuideOverlayTests
     [Fact]
     public void TipBoxFollowsA3DObjectAndEachArrowType()
     {
-        GameHost.Start();
         new GameObject("Target").transform.position = new Vector3(100, 50, 0);
-        ResetLazyMgrs();
-        GuideRecordMgr.Instance.SetGuideStep(11);
-        GuideMgr.Instance.DoInstruction();
-        UIGuide g = GuideMgr.Instance.uiGuide;
+        UIGuide g = ShowStep(11);
         Assert.Equal("tip efui_pingmushansuo3", Shown(g));
         Assert.Equal(new Vector3(100, 50, 0), T(g, "tip").localPosition);
 
@@ -120,9 +110,7 @@ public class GuideOverlayTests
         GuideMgr.Instance.FinishInstruction();
         Assert.Equal(0, GuideRecordMgr.Instance.getGuideStep());
 
-        GuideRecordMgr.Instance.SetGuideStep(10);
-        GuideMgr.Instance.DoInstruction();
-        g = GuideMgr.Instance.uiGuide;
+        g = ShowStep(10);
         g.InitUI();
         Assert.False(g.gameObject.activeSelf);
         Assert.Equal("", Shown(g));

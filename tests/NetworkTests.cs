@@ -4,65 +4,31 @@ using Net;
 using tf;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
 /// <summary>
-/// The game's HTTP client against the server stand-in, started in-process on a free loopback port.
+/// The game's HTTP client and the Cool Summer score against the server stand-in, started in-process
+/// on a free loopback port.
 /// </summary>
-public class NetworkTests : IDisposable
+public class NetworkTests : ServerTests
 {
-    readonly GameServer server = GameServer.StartOnFreePort();
-
-    public NetworkTests()
-    {
-        GameHost.Start();
-        PlayerPrefs.SetString("ServerUrl", server.Url);
-        GameHost.Restart();
-    }
-
-    public void Dispose()
-    {
-        server.Stop();
-    }
-
-    /// <summary>Runs frames (real time passes: the reply comes over the network) until the condition holds.</summary>
-    static void Wait(Func<bool> condition)
-    {
-        for (int i = 0; i < 500 && !condition(); i++)
-        {
-            Thread.Sleep(10);
-            Engine.Frame();
-        }
-        Assert.True(condition());
-    }
 
     [Fact]
-    public void ReplyReachesTheListenersOfItsCommandOnTheMainThread()
+    public void RepliesReachTheListenersOrTheCallbackOnTheMainThread()
     {
-        Message reply = null;
+        Message heard = null, reply = null;
         int thread = 0;
-        HttpHelper.HH.AddListener(CSCmdType.GET_SERVER_TIME_RES, msg => { reply = msg; thread = Thread.CurrentThread.ManagedThreadId; });
+        bool listened = false;
+        HttpHelper.HH.AddListener(CSCmdType.GET_SERVER_TIME_RES, msg => { heard = msg; thread = Thread.CurrentThread.ManagedThreadId; });
+        HttpHelper.HH.AddListener(CSCmdType.CS_RAND_NAME_RES, msg => listened = true);
         HttpHelper.HH.SendMsg(CSCmdType.GET_SERVER_TIME_REQ, new GetServerTimeReq());
-        Assert.Null(reply);
-        Wait(() => reply != null);
+        HttpHelper.HH.SendMsg(CSCmdType.CS_RAND_NAME_REQ, new CSRandNameReq { Sex = 1 }, msg => reply = msg, true, 5);
+        Assert.Null(heard);
+        Assert.True(UIManager.Instance.IsBlocked);
+        Wait(() => heard != null && reply != null);
 
         Assert.Equal(Thread.CurrentThread.ManagedThreadId, thread);
-        Assert.Equal(CSCmdType.GET_SERVER_TIME_RES, reply.Head.cmd);
-        GetServerTimeRes res = reply.Body<GetServerTimeRes>();
-        Assert.Equal(0, res.RetCode);
-        Assert.InRange(res.cur_timestamp_ins, server.Now - 5, server.Now);
-        Assert.InRange(reply.Head.timestamp, server.Now - 5, server.Now);
-    }
-
-    [Fact]
-    public void CallbackFormGetsTheReplyAndBlocksInputMeanwhile()
-    {
-        Message reply = null;
-        bool listened = false;
-        HttpHelper.HH.AddListener(CSCmdType.CS_RAND_NAME_RES, msg => listened = true);
-        HttpHelper.HH.SendMsg(CSCmdType.CS_RAND_NAME_REQ, new CSRandNameReq { Sex = 1 }, msg => reply = msg, true, 5);
-        Assert.True(UIManager.Instance.IsBlocked);
-        Wait(() => reply != null);
-
+        Assert.Equal(CSCmdType.GET_SERVER_TIME_RES, heard.Head.cmd);
         Assert.False(UIManager.Instance.IsBlocked);
         Assert.False(listened);
         Assert.NotEmpty(reply.Body<CSRandNameRes>().Name);
@@ -86,44 +52,12 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void OperateCenterGivesTheActivityRunningAtServerTime()
-    {
-        Message reply = null;
-        HttpHelper.HH.AddListener(CSCmdType.CS_GET_ACTIVE_CENTER_RES, msg => reply = msg);
-        HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVE_CENTER_REQ, new CSGetActiveCenterReq { action_type = 2 });
-        Wait(() => reply != null);
-        OperateCenter.Instance.SetActiveCenter(reply.Body<CSGetActiveCenterRes>(), reply.Head.timestamp);
-
-        CSGetActiveCenterRes.ActiveInfo info = OperateCenter.Instance.GetDuringActive(EnmActiveType.EnmActiveTypeCoolSummer);
-        Assert.Equal(GameServer.CoolSummerId, info.id);
-        Assert.Equal((int)EnmActiveType.EnmActiveTypeCoolSummer, info.type);
-        Assert.NotEmpty(info.rule);
-        Assert.Null(OperateCenter.Instance.GetDuringActive(EnmActiveType.EnmActiveTypeLottery));
-
-        server.ClockOffset = TimeSpan.FromDays(8);   // after the activity's end
-        reply = null;
-        HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVE_CENTER_REQ, new CSGetActiveCenterReq { action_type = 2 });
-        Wait(() => reply != null);
-        OperateCenter.Instance.SetActiveCenter(reply.Body<CSGetActiveCenterRes>(), reply.Head.timestamp);
-        Assert.Null(OperateCenter.Instance.GetDuringActive(EnmActiveType.EnmActiveTypeCoolSummer));
-    }
-
-    /// <summary>Asks the server for the activity center and hands it to OperateCenter, as UIPiece does.</summary>
-    static void LoadActiveCenter()
-    {
-        Message reply = null;
-        HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVE_CENTER_REQ, new CSGetActiveCenterReq { action_type = 2 }, msg => reply = msg, false, 5);
-        Wait(() => reply != null);
-        OperateCenter.Instance.SetActiveCenter(reply.Body<CSGetActiveCenterRes>(), reply.Head.timestamp);
-    }
-
-    [Fact]
     public void CoolSummerScoresRankAndReward()
     {
-        ActiveCoolSummerMgr.Instance.Close();   // a fresh manager (it outlives a game run)
         ActiveCoolSummerMgr mgr = ActiveCoolSummerMgr.Instance;
         LoadActiveCenter();
         Assert.True(mgr.IsOpen());
+        Assert.Null(OperateCenter.Instance.GetDuringActive(EnmActiveType.EnmActiveTypeLottery));
 
         int uploads = 0;
         HttpHelper.HH.AddListener(CSCmdType.CS_UPLOAD_SCORE_RES, msg => uploads++);
@@ -164,7 +98,6 @@ public class NetworkTests : IDisposable
     [Fact]
     public void CoolSummerDoesNothingForNewPlayersOutsideTheActivityOrWithoutServer()
     {
-        ActiveCoolSummerMgr.Instance.Close();   // a fresh manager (it outlives a game run)
         ActiveCoolSummerMgr mgr = ActiveCoolSummerMgr.Instance;
         int uploads = 0;
         HttpHelper.HH.AddListener(CSCmdType.CS_UPLOAD_SCORE_RES, msg => uploads++);

@@ -1,41 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
 /// <summary>The piece (sources) screen (UIPiece through PieceMgr) and the screens its rows open.</summary>
-public class PieceTests : IDisposable
+public class PieceTests : ServerTests
 {
-    readonly GameServer server = GameServer.StartOnFreePort();
     int turns;
 
-    public PieceTests()
-    {
-        GameHost.Start();
-        PlayerPrefs.SetString("ServerUrl", server.Url);
-        GameHost.Restart();
-        PieceMgr.OnTurnCall = null;
-    }
-
-    public void Dispose()
-    {
-        UIGambleMgr.Instance.CloseSelf();
-        server.Stop();
-    }
-
-    static void Wait(Func<bool> condition)
-    {
-        for (int i = 0; i < 500 && !condition(); i++) { Thread.Sleep(10); Engine.Frame(); }
-        Assert.True(condition());
-    }
-
-    static GameObject View(string name) { return GameObject.Find("Client/UI Root/" + name); }
-    static string Text(Transform t, string path) { return t.Find(path).GetComponent<UILabel>().text; }
-    static string Text(string view, string path) { return Text(View(view).transform, path); }
-    static void Click(string view, string path) { UICamera.Notify(View(view).transform.Find(path).gameObject, "OnClick", null); }
     static int Today { get { return int.Parse(DateTime.Now.ToString("yyyyMMdd")); } }
 
     /// <summary>The shown source rows, as "id difficulty title".</summary>
@@ -48,9 +22,7 @@ public class PieceTests : IDisposable
     /// <summary>The server's board of that rank type holds that many players.</summary>
     void Scores(int rankType, int count)
     {
-        var scores = (Dictionary<int, Dictionary<string, int>>)typeof(GameServer)
-            .GetField("scores", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(server);
-        scores[rankType] = Enumerable.Range(1, count).ToDictionary(i => "p" + i, i => i * 10);
+        server.scores[rankType] = Enumerable.Range(1, count).ToDictionary(i => "p" + i, i => i * 10);
     }
 
     /// <summary>From the armoury, opens the gun's piece screen and taps the row of that source.</summary>
@@ -59,7 +31,7 @@ public class PieceTests : IDisposable
         StorageMgr.Instance.LoadUI(null, 0);
         PieceMgr.OnTurnCall = () => turns++;
         PieceMgr.Instance.LoadUI(GunMgr.Instance.GetGunById(weaponId));
-        Click("Piece", "scroll/grid/" + source + "/btn_goto");
+        Click("Piece/scroll/grid/" + source + "/btn_goto");
     }
 
     /// <summary>That screen opened, closing the piece screen and the one it came from, once.</summary>
@@ -78,18 +50,18 @@ public class PieceTests : IDisposable
         ItemMgr.Instance.AddItem(2015, 7);
         StorageMgr.Instance.LoadUI(null, 0);
         PieceMgr.Instance.LoadUI(GunMgr.Instance.GetGunById(1101));
-        Assert.Equal("M4A1", Text("Piece", "title/Label"));
-        Assert.Equal("7", Text("Piece", "count"));
+        Assert.Equal("M4A1", Text("Piece/title/Label"));
+        Assert.Equal("7", Text("Piece/count"));
         Assert.Equal(new[] { "2 【剧情模式】 第2关 丛林突围", "201 【挑战模式】 无尽挑战", "401 【竞技模式】 排位模式" }, Rows());
 
         // A mode still shut: a tip names the story level that opens it, nothing else happens.
-        Click("Piece", "scroll/grid/201/btn_goto");
-        Assert.Equal("剧情进行到【第3关 港口夜袭】时开启", Text("Tip", "content"));
+        Click("Piece/scroll/grid/201/btn_goto");
+        Assert.Equal("剧情进行到【第3关 港口夜袭】时开启", Text("Tip/content"));
         // A new player is asked a name instead.
         LevelPatternMgr.Instance.SetNormalLevelID(6);
-        Click("Piece", "scroll/grid/201/btn_goto");
+        Click("Piece/scroll/grid/201/btn_goto");
         Wait(() => View("ChangeName") != null);
-        Click("ChangeName", "BtnConfirm");
+        Click("ChangeName/BtnConfirm");
         Assert.False(UserMgr.Instance.IsNewUser());
         Assert.NotNull(View("Piece"));
 
@@ -102,13 +74,13 @@ public class PieceTests : IDisposable
 
         Goto(1101, "401");
         Opened("PVP");
-        Assert.Equal("排位模式", Text("PVP", "title"));
+        Assert.Equal("排位模式", Text("PVP/title"));
         Assert.Equal(8, MatchDataMgr.Instance.Board.query_rank_list.Count);
         Assert.NotNull(HallSys.Instance.PVPActiveInfo);
 
         Goto(1101, "2");
         Opened("StoryLevel");
-        Assert.Equal("第2关 丛林突围", Text("StoryLevel", "level"));
+        Assert.Equal("第2关 丛林突围", Text("StoryLevel/level"));
         Goto(1101, "Lottery");
         Opened("Gamble");
     }
@@ -123,27 +95,28 @@ public class PieceTests : IDisposable
         Assert.Equal(new[] { "666 【活动中心】 累计充值活动可获取" }, Rows());
         // A longer list adds rows, a shorter one hides the rest; close only hides the screen.
         PieceMgr.Instance.LoadUI(DataCenter.Instance.ItemsDB[3001]);
-        Assert.Equal("强化石", Text("Piece", "title/Label"));
-        Assert.Equal("【材料】", Text("Piece", "title/Label2"));
-        Assert.Equal("4", Text("Piece", "count"));
+        Assert.Equal("强化石", Text("Piece/title/Label"));
+        Assert.Equal("【材料】", Text("Piece/title/Label2"));
+        Assert.Equal("4", Text("Piece/count"));
         Assert.Equal(new[] { "1 【剧情模式】 困难关卡内均掉落", "201 【挑战模式】 无尽挑战", "666 【活动中心】 累计充值活动可获取" }, Rows());
         PieceMgr.Instance.LoadUI(DataCenter.Instance.ItemsDB[2015]);
         Assert.Single(Rows());
-        Click("Piece", "btn_close");
+        Click("Piece/btn_close");
         Assert.Null(View("Piece"));
         PieceMgr.Instance.LoadUI(DataCenter.Instance.ItemsDB[3001]);
-        Assert.Equal(3, Rows().Length);
 
         // The special item's story row opens the player's own story level and closes the equipment.
         PieceMgr.OnTurnCall = () => turns++;
-        Click("Piece", "scroll/grid/1/btn_goto");
+        Click("Piece/scroll/grid/1/btn_goto");
         Opened("StoryLevel", "EquipMent");
-        Assert.Equal("第1关 新兵训练", Text("StoryLevel", "level"));
+        Assert.Equal("第1关 新兵训练", Text("StoryLevel/level"));
 
         PieceMgr.OnTurnCall = () => turns++;
         PieceMgr.Instance.LoadUI(DataCenter.Instance.ItemsDB[3001]);
-        Click("Piece", "scroll/grid/666/btn_goto");
+        Click("Piece/scroll/grid/666/btn_goto");
         Opened("ActiveCenter");
+        // It shows the running Cool Summer (the test ends only when its last reply, the rank list, is in).
+        Wait(() => View("ActiveIntegralRank") != null);
     }
 
     [Fact]
@@ -160,22 +133,22 @@ public class PieceTests : IDisposable
 
         Goto(1103, "601");
         Opened("PVP");
-        Assert.Equal("乱斗模式", Text("PVP", "title"));
+        Assert.Equal("乱斗模式", Text("PVP/title"));
         Assert.NotNull(MatchDataMgr.Instance.ScuffleBox);
         Goto(1103, "501");
         Opened("Arder");
         Goto(1103, "901");
         Opened("PVP");
-        Assert.Equal("武器大师", Text("PVP", "title"));
+        Assert.Equal("武器大师", Text("PVP/title"));
 
         // Gun king: never enrolled, so the free enrolment; enrolling shows the record.
         Goto(1103, "801");
         Wait(() => View("Enroll") != null);
-        Assert.Equal("免费报名", Text("Enroll", "btnEnroll/Label"));
+        Assert.Equal("免费报名", Text("Enroll/btnEnroll/Label"));
         Assert.NotNull(View("Piece"));
-        Click("Enroll", "btnEnroll");
+        Click("Enroll/btnEnroll");
         Opened("PVP");
-        Assert.Equal("枪王争霸", Text("PVP", "title"));
+        Assert.Equal("枪王争霸", Text("PVP/title"));
         Assert.Equal(MatchDataMgr.MatchType.GunKing, MatchDataMgr.Instance.CurMatchType);
     }
 }

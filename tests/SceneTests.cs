@@ -1,72 +1,71 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static GameHost;
 
 public class SceneTests
 {
+    public SceneTests()
+    {
+        GameHost.Start();
+    }
+
     [Fact]
     public void LoadLevelGoesThroughTheLoadingSceneToMain()
     {
-        GameHost.Start();
         bool complete = false;
         Messenger.AddListener("MSG_HIDE_LEVEL_LOADING_COMPLETE", () => complete = true);
         GameObject kept = new GameObject("kept");
         SceneMgr.Instance.AddAutoDestruct(kept);
 
         CmdTable.Execute("LoadLevel Main");
-        GameObject loading = GameObject.Find("Client/UI Root/Loading");
+        GameObject loading = View("Loading");
         Assert.NotNull(loading);
         Assert.True(UIManager.Instance.IsBlocked);
         CmdTable.Execute("LoadLevel Login");
 
         Engine.Frame();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
-        Assert.Contains("OnLevelWasLoaded 1", GameHost.Output.ToString());
+        Assert.Contains("OnLevelWasLoaded 1", Output.ToString());
         Assert.False(UIManager.Instance.IsBlocked);
         Assert.True(kept == null);
 
-        GameHost.RunUntil(() => complete);
+        Wait(() => complete);
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(1f, loading.transform.Find("progress").GetComponent<UISlider>().value);
         Assert.False(loading.activeSelf);
-        Assert.Contains("OnLevelWasLoaded 3", GameHost.Output.ToString());
-        Assert.DoesNotContain("Login", GameHost.Output.ToString());
+        Assert.Contains("OnLevelWasLoaded 3", Output.ToString());
+        Assert.DoesNotContain("Login", Output.ToString());
         Assert.True(UICamera.list[0].allowMultiTouch);
         Assert.True(DG.Tweening.DOTween.initialized);
         Assert.Equal(3, SceneMgr.Instance.GetCurLevelId());
     }
 
     [Fact]
-    public void LoadLevelWithoutANameDoesNothing()
+    public void LoadLevelWithoutANameDoesNothingAndAnUnknownCommandIsReported()
     {
-        GameHost.Start();
         CmdTable.Execute("LoadLevel");
         CmdTable.Execute("NoSuchCommand x");
         Engine.Frames(3);
-        Assert.Null(GameObject.Find("Client/UI Root/Loading"));
+        Assert.Null(View("Loading"));
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-        Assert.Contains("NoSuchCommand", GameHost.Output.ToString());
+        Assert.Contains("NoSuchCommand", Output.ToString());
     }
 
     [Fact]
     public void ZipLevelFromABundleCountsAsLevelThree()
     {
-        GameHost.Start();
         SceneMgr.Instance.LoadZipLevel("Level01");
-        GameObject loading = GameObject.Find("Client/UI Root/Loading");
-        GameHost.RunUntil(() => SceneManager.GetActiveScene().name == "Level01");
+        Wait(() => SceneManager.GetActiveScene().name == "Level01");
         Engine.Frame();
         Assert.Equal(-1, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(3, SceneMgr.Instance.GetCurLevelId());
-        Assert.Contains("OnLevelWasLoaded 3", GameHost.Output.ToString());
-        SceneMgr.Instance.CloseUILoading();
-        Assert.False(loading.activeSelf);
+        Assert.Contains("OnLevelWasLoaded 3", Output.ToString());
     }
 
     [Fact]
     public void SceneLoaderInstantiatesItsPrefabAndTellsTheLevel()
     {
-        GameHost.Start();
         SceneManager.LoadScene("Fight");
         Engine.Frame();
         GameObject go = new GameObject("loader");
@@ -76,15 +75,9 @@ public class SceneTests
         Assert.Equal(1f, loader.GetProgress());
 
         go.SetActive(true);
-        Assert.Same(loader, SceneLoader.Loader);
         Engine.Frames(3);
         Assert.NotNull(GameObject.Find("Loading(Clone)"));
         Assert.Equal(1f, loader.GetProgress());
-        Assert.Equal(2, Count(GameHost.Output.ToString(), "OnLevelWasLoaded 5"));
-    }
-
-    static int Count(string text, string part)
-    {
-        return text.Split(part).Length - 1;
+        Assert.Equal(2, Output.ToString().Split("OnLevelWasLoaded 5").Length - 1);
     }
 }

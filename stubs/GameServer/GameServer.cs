@@ -22,10 +22,11 @@ public class GameServer
     public TimeSpan ClockOffset;
 
     readonly HttpListener listener = new HttpListener();
-    readonly Random random = new Random();
+    /// <summary>Picks the draws; a test may replace it to fix the next slot.</summary>
+    public Random random = new Random();
     readonly long startTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-    // rank type -> player name -> score
-    readonly Dictionary<int, Dictionary<string, int>> scores = new Dictionary<int, Dictionary<string, int>>();
+    /// <summary>Uploaded scores: rank type -> player name -> score (a test may fill it).</summary>
+    public readonly Dictionary<int, Dictionary<string, int>> scores = new Dictionary<int, Dictionary<string, int>>();
     static readonly string[] namePrefixes = { "快乐的", "勇敢的", "冷静的", "疾风", "暗夜", "闪电" };
     static readonly string[] nameSuffixes = { "狙击手", "枪神", "小兵", "猎手", "战狼", "游侠" };
     static readonly List<JackpotGoodsInfo> jackpot = new List<JackpotGoodsInfo>
@@ -104,9 +105,11 @@ public class GameServer
         }
         catch (Exception)
         {
-            ctx.Response.StatusCode = 400;
+            try { ctx.Response.StatusCode = 400; }
+            catch (Exception) { return; }   // stopped while answering
         }
-        ctx.Response.Close();
+        try { ctx.Response.Close(); }
+        catch (Exception) { }
     }
 
     object Answer(Message msg)

@@ -150,5 +150,15 @@ public class PieceTests : ServerTests
         Opened("PVP");
         Assert.Equal("枪王争霸", Text("PVP/title"));
         Assert.Equal(MatchDataMgr.MatchType.GunKing, MatchDataMgr.Instance.CurMatchType);
+        // Enrolled now: straight to the record.
+        Goto(1103, "801");
+        Opened("PVP");
+        // A last match's reward waiting: it is given and shown.
+        server.gunKingRewards["tester"] = new tf.DoubletapReward { gold_num = 100 };
+        int gold = CurrencyMgr.Instance.Gold;
+        Goto(1103, "801");
+        Wait(() => View("Reward") != null);
+        Assert.Equal("上次参赛奖励", Text("Reward/title"));
+        Assert.Equal(gold + 100, CurrencyMgr.Instance.Gold);
     }
 }

@@ -27,6 +27,10 @@ public class GameServer
     readonly long startTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     /// <summary>Uploaded scores: rank type -> player name -> score (a test may fill it).</summary>
     public readonly Dictionary<int, Dictionary<string, int>> scores = new Dictionary<int, Dictionary<string, int>>();
+    /// <summary>Gun king: the players who entered it (its record), and a last match's reward waiting
+    /// for a player (a test may add one; the next query hands it over).</summary>
+    readonly HashSet<string> gunKingEnrolled = new HashSet<string>();
+    public readonly Dictionary<string, DoubletapReward> gunKingRewards = new Dictionary<string, DoubletapReward>();
     static readonly string[] namePrefixes = { "快乐的", "勇敢的", "冷静的", "疾风", "暗夜", "闪电" };
     static readonly string[] nameSuffixes = { "狙击手", "枪神", "小兵", "猎手", "战狼", "游侠" };
     static readonly List<JackpotGoodsInfo> jackpot = new List<JackpotGoodsInfo>
@@ -169,8 +173,16 @@ public class GameServer
             case CSCmdType.CS_QUERY_SCUFFLE_BOX_REQ:
                 return new CSQueryScuffleBoxRes();
             case CSCmdType.CS_DOUBLETAP_QUERY_REQ:
-                return new CSDoubletapQueryRes();   // not enrolled, never enrolled, no reward waiting
+                lock (gunKingRewards)
+                {
+                    DoubletapReward reward;
+                    if (gunKingRewards.Remove(name, out reward))
+                        return new CSDoubletapQueryRes { enrol_num = 1, reward = reward };
+                    return new CSDoubletapQueryRes { is_enrol = gunKingEnrolled.Contains(name), enrol_num = gunKingEnrolled.Contains(name) ? 1 : 0 };
+                }
             case CSCmdType.CS_GET_DOUBLETAP_RECORD_REQ:
+                lock (gunKingRewards)
+                    gunKingEnrolled.Add(name);
                 return new CSGetDoubletapRecordRes();
         }
         return null;

@@ -59,6 +59,8 @@ public class Client : LuaClient
             SceneMgr.Instance.Dispose();
         if (SqliteMgr.Instance != null)
             SqliteMgr.Instance.Dispose();
+        if (SoundMgr.Instance != null)
+            SoundMgr.Instance.Dispose();
         base.OnDestroy();
     }
 

@@ -67,7 +67,12 @@ public class LevelRewardActionMgr
 
     void OnUploadPhone(Message msg)
     {
-        if (msg == null) return;
+        // 请求失败或超时：显示网络提示
+        if (msg == null)
+        {
+            TipMgr.Instance.SetNetTipInfo(-1);
+            return;
+        }
         CSUploadUserPhoneRes res = msg.Body<CSUploadUserPhoneRes>();
         if (res.RetCode == 0)
         {

@@ -27,6 +27,7 @@ public class PieceMgr
     private UIPiece piece;
     private Items curItem;
     private GunData curGun;
+    private bool pieceIsGun;
 
     /// <summary>
     /// 打开材料的碎片界面
@@ -50,6 +51,12 @@ public class PieceMgr
 
     private void Open()
     {
+        // 材料和武器的界面状态不同：种类变了就换一个新界面
+        if (piece != null && pieceIsGun != (curGun != null))
+        {
+            Close();
+        }
+        pieceIsGun = curGun != null;
         if (piece != null)
         {
             OnLoadPiece(piece);

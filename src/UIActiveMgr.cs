@@ -50,6 +50,7 @@ public class UIActiveMgr
     private void OnLoadActiveCenter(UIBase obj)
     {
         m_window = obj;
+        UIHelper.AddClickCallbackSelf(obj.transform.Find("btnClose"), go => CloseSelf());
         if (OnLoadFinish != null)
         {
             OnLoadFinish();

@@ -358,6 +358,16 @@ public class UIGambleMgr
             reward.GoodsID = gotReward.goods_id;
             reward.GoodsType = (GoodsFactory.Types)gotReward.goods_type;
             reward.Number = gotReward.goods_num;
+            //已拥有的角色或枪械给重复奖励
+            if ((reward.GoodsType == GoodsFactory.Types.TFire_Role && RoleMgr.Instance.HaveRole(reward.GoodsID))
+                || (reward.GoodsType == GoodsFactory.Types.TFire_Gun && GunMgr.Instance.HaveGun(reward.GoodsID)))
+            {
+                reward.GoodsID = gotReward.repeated_id;
+                reward.GoodsType = (GoodsFactory.Types)gotReward.repeated_type;
+                reward.Number = gotReward.repeated_num;
+            }
+            // ShowResult shows what was given.
+            gotGoods = reward;
             // Real-world prizes are not added to the inventory. ShowResult sends them to the phone
             // form instead.
             if (reward.GoodsType != GoodsFactory.Types.TFire_TrueItem)
@@ -434,31 +444,7 @@ public class UIGambleMgr
         {
             GoodsFactory.GoodsStandard[] goods = new GoodsFactory.GoodsStandard[1];
 
-            //重复奖励
-            if (gotReward.goods_type == (int)GoodsFactory.Types.TFire_Role)//角色重复奖励
-            {
-                if (RoleMgr.Instance.HaveRole(gotReward.goods_id))
-                {
-                    goods[0].GoodsID = gotReward.repeated_id;
-                    goods[0].GoodsType = (GoodsFactory.Types)gotReward.repeated_type;
-                    goods[0].Number = gotReward.repeated_num;
-                }
-            }
-            else if (gotReward.goods_type == (int)GoodsFactory.Types.TFire_Gun)//枪械重复奖励
-            {
-                if (GunMgr.Instance.HaveGun(gotReward.goods_id))
-                {
-                    goods[0].GoodsID = gotReward.repeated_id;
-                    goods[0].GoodsType = (GoodsFactory.Types)gotReward.repeated_type;
-                    goods[0].Number = gotReward.repeated_num;
-                }
-            }
-            else
-            {
-                goods[0].GoodsID = gotReward.goods_id;
-                goods[0].GoodsType = (GoodsFactory.Types)gotReward.goods_type;
-                goods[0].Number = gotReward.goods_num;
-            }
+            goods[0] = gotGoods;
             if (goods[0].GoodsType != GoodsFactory.Types.TFire_TrueItem)
             {
                 UIRewardMgr.Instance.LoadUIByReward(goods, null);

@@ -26,7 +26,7 @@ public class UISign : UIBase
     }
 
     /// <summary>
-    /// 刷新已签到的天数；签到按钮在可签到时显示
+    /// 刷新已签到的天数；签到按钮在可签到且未签满时显示
     /// </summary>
     public void UISucUpdate()
     {
@@ -36,7 +36,7 @@ public class UISign : UIBase
             days[i].SetActive(i < dayIndex);
         }
         lblDays.text = string.Format("已签到{0}天", dayIndex);
-        btnSign.SetActive(SignMgr.Instance.isShow);
+        btnSign.SetActive(SignMgr.Instance.isShow && dayIndex < days.Length);
     }
 
     void OnClickSign(GameObject go)

@@ -115,6 +115,11 @@ public class CoolSummerTests : ServerTests
         OpenActivity();
         Assert.Equal("活动排名未获得奖励!", Text(Info + "/LblPrompt"));
         Assert.Null(View(Info + "/BtnParticipate"));
+        // Nothing to claim: the close button leaves the center and its windows.
+        Click("ActiveCenter/btnClose");
+        Assert.Null(View("ActiveCenter"));
+        Assert.Null(View(Info));
+        Assert.Null(View(Rank));
     }
 
     [Fact]

@@ -59,13 +59,13 @@ public class GambleTests : ServerTests
     [Fact]
     public void LuckyDraw()
     {
-        ItemMgr.Instance.AddItem(5001, 2);
+        ItemMgr.Instance.AddItem(5001, 3);
         CurrencyMgr.Instance.AddDiamond(600);
         UIGamble gamble = OpenGamble();
         UIGambleMgr.Instance.LoadUI(null, null);
         Assert.Equal(1, CountViews("Gamble"));
         Assert.Equal("AK47*1", Text(gamble.items[6], "Label"));
-        Assert.Equal("拥有：2", gamble.lblKeyCount.text);
+        Assert.Equal("拥有：3", gamble.lblKeyCount.text);
         Assert.True(gamble.btnStart.transform.Find("dot").gameObject.activeSelf);
 
         // Key 1 wins slot 4, a real-world prize: not stored; its reward window, then the phone form.
@@ -76,22 +76,29 @@ public class GambleTests : ServerTests
         Assert.Equal(gamble.items[3].transform.Find("effect").gameObject, GambleEffect.lastEffect);
         Assert.False(GambleEffect.lastEffect.activeSelf || gamble.forbidClick.activeSelf);
         Assert.Equal(new[] { Text(gamble.items[3], "Label") }, RewardLines());
-        Assert.Equal("拥有：1", gamble.lblKeyCount.text);
+        Assert.Equal("拥有：2", gamble.lblKeyCount.text);
         Assert.Equal("1", Saved(GoodsFactory.Types.TFire_GambleTimes));
-        Assert.Equal(1, ItemMgr.Instance.GetItemNum(5001));
+        Assert.Equal(2, ItemMgr.Instance.GetItemNum(5001));
         Assert.Equal(new[] { gold, 600 }, new[] { CurrencyMgr.Instance.Gold, CurrencyMgr.Instance.Diamond });
         Click("Reward/btnClose");
         Wait(() => View("Phone") != null);
 
-        // Key 2 wins the gun (slot 7): it is added, and being owned it shows its repeat reward.
+        // Key 2 wins the gun (slot 7): new, it is given and shown as itself.
         server.random = new FixedSlot { slot = 6 };
         Click(gamble.btnStart);
         Wait(() => View("Reward") != null);
         Assert.True(GunMgr.Instance.HaveGun(1102));
+        Assert.Equal(new[] { "AK47*1" }, RewardLines());
+        Assert.Equal(600, CurrencyMgr.Instance.Diamond);
+        UIRewardMgr.Instance.CloseSelf();
+        // Key 3 wins it again: owned, its repeat reward is given and shown.
+        Click(gamble.btnStart);
+        Wait(() => View("Reward") != null);
         Assert.Equal(new[] { "钻石*100" }, RewardLines());
+        Assert.Equal(700, CurrencyMgr.Instance.Diamond);
         Assert.Equal("拥有：0", gamble.lblKeyCount.text);
         Assert.False(gamble.btnStart.transform.Find("dot").gameObject.activeSelf);
-        Assert.Equal("2", Saved(GoodsFactory.Types.TFire_GambleTimes));
+        Assert.Equal("3", Saved(GoodsFactory.Types.TFire_GambleTimes));
         UIRewardMgr.Instance.CloseSelf();
 
         // No key left: start goes to the seven-day challenge and records its first day.
@@ -111,7 +118,7 @@ public class GambleTests : ServerTests
         Lottery row = DataCenter.Instance.LotteryDB.Query("select * from Lottery where activeType = 1 and activeTab = " + tab).Single();
         string[] lines = RewardLines();
         Assert.Subset(row.boxtype > 0 ? BoxLines(140000 + row.boxtype).ToHashSet() : new[] { Text(gamble.items[tab - 1], "Label") }.ToHashSet(), lines.ToHashSet());
-        Assert.Equal(100 + DiamondsIn(lines), CurrencyMgr.Instance.Diamond);
+        Assert.Equal(200 + DiamondsIn(lines), CurrencyMgr.Instance.Diamond);
         UIRewardMgr.Instance.CloseSelf();
 
         // Short of diamonds: the SDK is asked, answers unpaid, nothing changes.

@@ -27,6 +27,13 @@ public class PhoneTests : ServerTests
         Click("Phone/btnCommit");
         Wait(() => awarded == 1);
 
+        // No reply (the server is gone): the net tip, the form stays, no award.
+        server.Stop();
+        Click("Phone/btnCommit");
+        Wait(() => View("Tip") != null && Text("Tip/content") == "网络异常，错误码：-1");
+        Assert.NotNull(View("Phone"));
+        Assert.Equal(1, awarded);
+
         LevelRewardActionMgr.Instance.ClosePhone();
         LevelRewardActionMgr.Instance.ClosePhone();
         Assert.Null(View("Phone"));

@@ -48,9 +48,13 @@ public class PieceTests : ServerTests
     public void GunPiecesLeadToTheirModes()
     {
         ItemMgr.Instance.AddItem(2015, 7);
+        // After a material's pieces, a gun's read and lead as on a fresh screen.
+        PieceMgr.Instance.LoadUI(DataCenter.Instance.ItemsDB[3001]);
+        Click("Piece/btn_close");
         StorageMgr.Instance.LoadUI(null, 0);
         PieceMgr.Instance.LoadUI(GunMgr.Instance.GetGunById(1101));
         Assert.Equal("M4A1", Text("Piece/title/Label"));
+        Assert.NotEqual("【材料】", Text("Piece/title/Label2"));
         Assert.Equal("7", Text("Piece/count"));
         Assert.Equal(new[] { "2 【剧情模式】 第2关 丛林突围", "201 【挑战模式】 无尽挑战", "401 【竞技模式】 排位模式" }, Rows());
 

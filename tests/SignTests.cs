@@ -58,8 +58,9 @@ public class SignTests
         HallSys.Instance.ShowMainUI();
         Assert.Equal(entry, SignMgr.Instance.isShow);
         Assert.Equal(entry, View("MainMenu/left/btnSign") != null);
+        // Every day of the sheet signed: no sign button, shown entry or not.
         SignMgr.Instance.LoadUI();
-        Assert.Equal(entry, View("SignIn/btnSign") != null);
+        Assert.Null(View("SignIn/btnSign"));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Does Unity's part for the start scene: loads its content (the Client prefab), runs frames, and
-// passes each typed line to the game's console (CmdTable). Stops at the end of input.
+// passes each typed line to the game's console (CmdTable). At the end of input it runs frames a few
+// seconds more, so that the last commands finish, then stops.
 using System.Collections.Concurrent;
 using System.Threading;
 using UnityEngine;
@@ -15,7 +16,8 @@ new Thread(() =>
 
 var client = Object.Instantiate(Resources.Load<GameObject>("Client"));
 client.name = "Client";
-while (!lines.IsCompleted)
+int framesAfterInput = 150;   // about five seconds
+while (!lines.IsCompleted || framesAfterInput-- > 0)
 {
     Engine.Frame();
     while (lines.TryTake(out var line))

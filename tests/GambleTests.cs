@@ -48,6 +48,12 @@ public class GambleTests : ServerTests
         return LocalStorageMgr.Instance.GetLocalData<StorageModel>(key).SaveValue;
     }
 
+    /// <summary>The board's backdrop and every slot's picture load.</summary>
+    static bool Pictured(UIGamble gamble)
+    {
+        return gamble.bgTxt.mainTexture != null && gamble.items.All(i => i.transform.Find("Texture").GetComponent<UITexture>().mainTexture != null);
+    }
+
     UIGamble OpenGamble()
     {
         UIGambleMgr.Instance.LoadUI(null, null);
@@ -65,6 +71,7 @@ public class GambleTests : ServerTests
         UIGambleMgr.Instance.LoadUI(null, null);
         Assert.Equal(1, CountViews("Gamble"));
         Assert.Equal("AK47*1", Text(gamble.items[6], "Label"));
+        Assert.True(Pictured(gamble));
         Assert.Equal("拥有：3", gamble.lblKeyCount.text);
         Assert.True(gamble.btnStart.transform.Find("dot").gameObject.activeSelf);
 
@@ -112,6 +119,7 @@ public class GambleTests : ServerTests
         Assert.True(gamble.gambleTwo.activeSelf && !gamble.gambleOne.activeSelf);
         Assert.Equal(new[] { "金币*1000", "钻石*50", "技能点*3", "白银宝箱*1", "强化石*5", "金币*3000", "黄金宝箱*1", "M249*1" },
             gamble.items.Select(i => Text(i, "Label")));
+        Assert.True(Pictured(gamble));
         Click(gamble.btnGambleTwoStart);
         Wait(() => View("Reward") != null);
         int tab = Array.FindIndex(gamble.items, i => i.transform.Find("effect").gameObject == GambleEffect.lastEffect) + 1;

@@ -55,6 +55,7 @@ public class PieceTests : ServerTests
         PieceMgr.Instance.LoadUI(GunMgr.Instance.GetGunById(1101));
         Assert.Equal("M4A1", Text("Piece/title/Label"));
         Assert.NotEqual("【材料】", Text("Piece/title/Label2"));
+        Assert.NotNull(View("Piece/weapon_icon").GetComponent<UITexture>().mainTexture);
         Assert.Equal("7", Text("Piece/count"));
         Assert.Equal(new[] { "2 【剧情模式】 第2关 丛林突围", "201 【挑战模式】 无尽挑战", "401 【竞技模式】 排位模式" }, Rows());
 

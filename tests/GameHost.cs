@@ -24,7 +24,8 @@ public static class GameHost
     {
         Engine.Reset();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameTests", Environment.ProcessId.ToString());
-        PlayerPrefs.DeleteAll();
+        if (Directory.Exists(Application.persistentDataPath))
+            Directory.Delete(Application.persistentDataPath, true);
         if (serverUrl != null)
             PlayerPrefs.SetString("ServerUrl", serverUrl);
         return Restart();

@@ -66,7 +66,7 @@ public class SceneTests
     [Fact]
     public void SceneLoaderInstantiatesItsPrefabAndTellsTheLevel()
     {
-        SceneManager.LoadScene("Fight");
+        SceneManager.LoadSceneAsync("Fight");
         Engine.Frame();
         GameObject go = new GameObject("loader");
         go.SetActive(false);

@@ -13,7 +13,7 @@ using tf;
 
 public class GameServer
 {
-    public const int PvpId = 101, LotteryId = 201, CoolSummerId = 301;
+    public const int LotteryId = 201, CoolSummerId = 301;
     const long Day = 24 * 3600;
 
     public readonly string Url;

@@ -10,7 +10,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator int(ObscuredInt value) => value.value;
 
         public override string ToString() => value.ToString();
-        public override bool Equals(object obj) => obj is ObscuredInt other && other.value == value;
-        public override int GetHashCode() => value.GetHashCode();
     }
 }

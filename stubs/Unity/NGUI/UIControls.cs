@@ -1,14 +1,10 @@
 // Stand-in for NGUI's controls (UIButton, UIToggle, UIInput, UIProgressBar, UISlider): plain values.
 using UnityEngine;
 
-public class UIButton : MonoBehaviour
-{
-    public bool isEnabled { get; set; } = true;
-}
+public class UIButton : MonoBehaviour { }
 
 public class UIToggle : MonoBehaviour
 {
-    public static UIToggle current;
     bool mValue;
 
     public bool value { get => mValue; set => Set(value); }

@@ -4,7 +4,6 @@ using UnityEngine;
 public class UIPanel : MonoBehaviour
 {
     public int depth { get; set; }
-    public float alpha { get; set; } = 1f;
 }
 
 public class UIScrollView : MonoBehaviour
@@ -15,7 +14,6 @@ public class UIScrollView : MonoBehaviour
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
 
     // Lays the active children out in child order, one cell apart along x.
     public virtual void Reposition()

@@ -8,8 +8,6 @@ namespace LuaInterface
     {
         public static void Log(string str) { Console.WriteLine(str); }
         public static void Log(string str, object arg0) { Console.WriteLine(string.Format(str, arg0)); }
-        public static void Log(string str, params object[] args) { Console.WriteLine(string.Format(str, args)); }
-        public static void LogWarning(string str) { Console.WriteLine(str); }
         public static void LogError(string str) { Console.WriteLine(str); }
     }
 

@@ -20,7 +20,6 @@ namespace LuaInterface
         }
 
         public void Push(int n) { state.L.PushInteger(n); argCount++; }
-        public void Push(string s) { state.L.PushString(s); argCount++; }
 
         public void PCall()
         {

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace LuaInterface
 {
-    public enum LuaGCOptions { LUA_GCSTOP = 0, LUA_GCRESTART = 1, LUA_GCCOLLECT = 2, LUA_GCCOUNT = 3 }
+    public enum LuaGCOptions { LUA_GCCOLLECT = 2 }
 
     public class LuaException : Exception
     {

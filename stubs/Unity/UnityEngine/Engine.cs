@@ -32,8 +32,6 @@ namespace UnityEngine
             foreach (var b in behaviours)
                 if (b.on && b.started) Send(b, "Update");
             RunCoroutines();
-            foreach (var b in behaviours)
-                if (b.on && b.started) Send(b, "LateUpdate");
             RunDestroys();
         }
 
@@ -261,9 +259,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -275,13 +271,13 @@ namespace UnityEngine
         internal Coroutine() { }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal AsyncOperation() { }
         public bool isDone { get; internal set; }
@@ -290,29 +286,23 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double now, unscaledNow;
+        internal static double now;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time => (float)now;
-        public static float unscaledTime => (float)unscaledNow;
-        public static float realtimeSinceStartup => (float)unscaledNow;
-        public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
             unscaledDeltaTime = dt;
-            deltaTime = dt * timeScale;
+            deltaTime = dt;
             now += deltaTime;
-            unscaledNow += dt;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            now = unscaledNow = 0;
+            now = 0;
             deltaTime = unscaledDeltaTime = 0;
-            timeScale = 1;
             frameCount = 0;
         }
     }
@@ -320,8 +310,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + (message?.ToString() ?? "Null"));
-        public static void LogError(object message) => Console.WriteLine("Error: " + (message?.ToString() ?? "Null"));
     }
 
     public static class Screen
@@ -333,8 +321,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "PersistentData");
-        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
-        public static bool isPlaying => true;
     }
 }
 
@@ -355,7 +341,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => active ??= new Scene(0, BuildScenes().FirstOrDefault() ?? "");
 
         public static void LoadScene(int sceneBuildIndex) => Engine.QueueLoad(ByIndex(sceneBuildIndex), null);
-        public static void LoadScene(string sceneName) => Engine.QueueLoad(ByName(sceneName), null);
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation();

@@ -16,8 +16,6 @@ namespace UnityEngine
         internal bool dying;       // being destroyed (OnDisable/OnDestroy under way)
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public int GetInstanceID() => id;
-        public override string ToString() => name;
 
         // A destroyed object equals null, as in Unity.
         static bool IsNull(Object o) => o is null || o.destroyed;
@@ -28,7 +26,6 @@ namespace UnityEngine
         public override int GetHashCode() => id;
 
         public static void Destroy(Object obj, float t = 0) => Engine.DestroyLater(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -171,10 +168,7 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -200,7 +194,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(Engine.coroutines.Find(c => c.owner == this && c.routine == routine));
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     // Positions add up along the parents; rotation and scale are kept as set (no matrix math).
@@ -215,14 +208,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
-        public void SetParent(Transform p, bool worldPositionStays = true)
-        {
-            Vector3 world = position;
-            Attach(p);
-            if (worldPositionStays) position = world;
-            Engine.Refresh(gameObject);
-        }
 
         // Moves this object under p (or to the roots when p is null) without any messages.
         internal void Attach(Transform p)
@@ -253,7 +238,6 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value.x, value.y, value.z); }
         public void Rotate(float xAngle, float yAngle, float zAngle) => eulerAngles += new Vector3(xAngle, yAngle, zAngle);
     }
 }

@@ -44,22 +44,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => Get(key, "int") is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static void SetInt(string key, int value) => Set(key, "int", value.ToString(CultureInfo.InvariantCulture));
-        public static float GetFloat(string key, float defaultValue = 0) => Get(key, "float") is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-        public static void SetFloat(string key, float value) => Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
         public static string GetString(string key, string defaultValue = "") => Get(key, "string") ?? defaultValue;
         public static void SetString(string key, string value) => Set(key, "string", value ?? "");
-        public static bool HasKey(string key) => Prefs.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            if (Prefs.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Prefs.Clear();
-            Save();
-        }
 
         public static void Save()
         {

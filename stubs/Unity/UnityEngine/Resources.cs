@@ -24,8 +24,8 @@ namespace UnityEngine
                 asset = ReadPrefab(file + ".prefab");
             else if (audioExtensions.Any(e => File.Exists(file + e)))
                 asset = new AudioClip { name = Path.GetFileName(path) };
-            else if (imageExtensions.FirstOrDefault(e => File.Exists(file + e)) is string image)
-                asset = new Texture2D(File.ReadAllBytes(file + image)) { name = Path.GetFileName(path) };
+            else if (imageExtensions.Any(e => File.Exists(file + e)))
+                asset = new Texture2D { name = Path.GetFileName(path) };
             if (asset != null) cache[path] = asset;
             return asset;
         }

@@ -17,6 +17,8 @@ public class ActiveCoolSummerMgr
     public List<GoodsInfo> m_GoodsInfoList;
 
     System.Action CallBack;
+    // The score upload keeps its own callback, so it cannot replace a pending rank or time request's.
+    System.Action UploadCallBack;
 
     public static ActiveCoolSummerMgr Instance
     {
@@ -200,7 +202,7 @@ public class ActiveCoolSummerMgr
     /// </summary>
     private void UploadIntegral(Action _CallBack)
     {
-        CallBack = _CallBack;
+        UploadCallBack = _CallBack;
 
         CSUploadScoreReq req = new CSUploadScoreReq();
         req.rank_type = (int)ActiveCenter.RankType.CoolSummer;
@@ -219,7 +221,7 @@ public class ActiveCoolSummerMgr
             CSUploadScoreRes res = msg.Body<CSUploadScoreRes>();
             if (res != null && res.RetCode == 0)
             {
-                CallBack();
+                UploadCallBack();
             }
         }
         Net.HttpHelper.HH.RemoveListener(CSCmdType.CS_UPLOAD_SCORE_RES, OnUploadIntegral);

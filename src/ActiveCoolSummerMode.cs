@@ -235,7 +235,7 @@ public class ActiveCoolSummerMode : IActiveMode
             }
             else
             {
-                TipMgr.Instance.SetNetTipInfo(res.RetCode);
+                TipMgr.Instance.SetNetTipInfo(res == null ? -1 : res.RetCode);
             }
         }
     }
@@ -258,10 +258,12 @@ public class ActiveCoolSummerMode : IActiveMode
             else
             {
                 GoodsFactory.AddGoods(goodsInfoList);
+                m_storageModel.SetReceive();
             }
-            m_storageModel.SetReceive();
         }
-        m_window.m_btnParticipateB.gameObject.SetActive(false);
+        // A real-world prize counts as received only once the phone number is uploaded.
+        if (m_storageModel.IsReceive() && m_window != null)
+            m_window.m_btnParticipateB.gameObject.SetActive(false);
     }
 
     private void OnClickCommit(string phoneNumber, string address)
@@ -289,8 +291,12 @@ public class ActiveCoolSummerMode : IActiveMode
                 if (res.RetCode == 0)
                 {
                     TipMgr.Instance.setTipInfo("上传成功");
-                    m_window.m_lblPromptT.text = string.Format("恭喜您获得最终排名第{0}名，手机号码已成功上传！", m_ranking);
-                    m_window.m_btnParticipateB.gameObject.SetActive(false);
+                    m_storageModel.SetReceive();
+                    if (m_window != null)
+                    {
+                        m_window.m_lblPromptT.text = string.Format("恭喜您获得最终排名第{0}名，手机号码已成功上传！", m_ranking);
+                        m_window.m_btnParticipateB.gameObject.SetActive(false);
+                    }
                 }
                 else
                 {

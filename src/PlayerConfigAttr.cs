@@ -17,4 +17,6 @@ public class PlayerConfigAttr
     public int defense { get; set; }
     public int maxHP { get; set; }
     public int maxDefense { get; set; }
+    public int hp { get; set; }
+    public int maxCombat { get; set; }
 }

@@ -25,6 +25,16 @@ public class PlayerDataComp : ActorDataComp
         return config.combat;
     }
 
+    public int GetCurHP()
+    {
+        return config.hp;
+    }
+
+    public int GetMaxCombat()
+    {
+        return config.maxCombat;
+    }
+
     public int GetCurDefense()
     {
         return config.defense;

@@ -175,7 +175,7 @@ public class SceneMgr
     {
         if (loading)
             return;
-        loading = false;
+        loading = true;
         System.Action<UIBase> call = ui =>
         {
             InitLoadIng(ui, name);

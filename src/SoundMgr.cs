@@ -58,6 +58,12 @@ public class SoundMgr
 
         System.Action<AssetFile> GetClip = delegate (AssetFile file)
         {
+            // Kept like OnMusicLoaded's track, so that it is unloaded when replaced or at Dispose.
+            if (this.file != null && this.file != file)
+            {
+                this.file.UnLoad(true);
+            }
+            this.file = file;
             clip = file.mainAsset as AudioClip;
             audio.clip = clip;
             audio.loop = isLoop;
@@ -151,7 +157,14 @@ public class SoundMgr
         file = asset;
         AudioClip clip = file.mainAsset as AudioClip;
         audio.clip = clip;
-        audio.Play();
+        if (enableMusic.Boolean)
+        {
+            audio.Play();
+        }
+        else
+        {
+            audio.Stop();
+        }
     }
     public void PlayGuideClip(string clipName)
     {

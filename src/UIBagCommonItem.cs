@@ -98,6 +98,8 @@ public class UIBagCommonItem : MonoBehaviour
                 if (RoleTalentMgr.Instance.CanUp(role.GetPlayerConfigAttr().id))
                 {
                     btnStrengthen.SetActive(true);
+                    // A reused row may still show a gun's synthesize caption.
+                    btnStrengthen.GetComponentInChildren<UILabel>().text = "强 化";
                     sprMax.SetActive(false);
                 }
                 else

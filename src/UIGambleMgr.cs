@@ -111,7 +111,9 @@ public class UIGambleMgr
             {
                 activeMessage = msg;
                 ActivityInit();
-                ShowDrawInfo(selectObj);
+                // Without a running draw (state other than 2) ShowDrawInfo would ask again at once.
+                if (validDraw != null)
+                    ShowDrawInfo(selectObj);
             }
             else
             {
@@ -269,8 +271,8 @@ public class UIGambleMgr
                     //请求活动信息
                     CSGetActiveInfoReq req = new CSGetActiveInfoReq();
                     req.active_type = 10;
-                    // The reply goes to OnGetNetGambleOne, which calls ActivityInit and then this
-                    // method again to draw the tab.
+                    // The reply goes to OnGetNetGambleOne, which calls ActivityInit and then, with a
+                    // running draw, this method again to draw the tab.
                     HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVEINFO_REQ, req);
                 }
                 break;

@@ -105,7 +105,7 @@ public class UIGuide : UIBase {
 
         manHead = UIHelper.Child(contentObject.transform, "man_head").gameObject;
 
-        womanHead = UIHelper.Child(contentObject.transform, "man_head").gameObject;
+        womanHead = UIHelper.Child(contentObject.transform, "woman_head").gameObject;
 
         contentLabel = UIHelper.Child(contentObject.transform, "content_label").gameObject.GetComponent<UILabel>();
 
@@ -220,7 +220,8 @@ public class UIGuide : UIBase {
                 //需要移动
                 string[] xArray = null;
 
-                if (posArray[0].Contains("-")) {
+                // An x that starts with '-' is read as one negative number, not as a range.
+                if (posArray[0].Contains("-") && !posArray[0].Substring(0,1).Equals("-")) {
                     xArray = posArray[0].Split('-');
                 } else {
                     xArray = new string[2];
@@ -302,7 +303,7 @@ public class UIGuide : UIBase {
             //2场景3D物体显示位置
             string ContentPosition = attr.guideContentPosition;
             int IndexOf = ContentPosition.IndexOf(PrefixStr);	//取物体名称
-            string ObjName = ContentPosition.Substring(IndexOf + PrefixStr.Length, ContentPosition.Length - (PrefixStr.Length));
+            string ObjName = ContentPosition.Substring(IndexOf + PrefixStr.Length);
             GameObject parentObj = GameObject.Find(ObjName);
             if (parentObj != null) {
                 //世界坐标转屏幕坐标
@@ -328,7 +329,7 @@ public class UIGuide : UIBase {
                 widgetPos_X = parentObj_Widget.width;
                 widgetPos_Y = parentObj_Widget.height;
                 //UI组件中中心点位置x轴将负责x轴信息
-                if (parentObj_Widget.pivotOffset.x == -1)
+                if (parentObj_Widget.pivotOffset.x == 0)
                 {
                     changeValue = parentObj_Widget.width / 2;
                 }
@@ -337,7 +338,7 @@ public class UIGuide : UIBase {
                     changeValue = -parentObj_Widget.width / 2;
                 }
                 //UI组件中中心点位置y轴将负责y轴信息
-                if (parentObj_Widget.pivotOffset.y == -1)
+                if (parentObj_Widget.pivotOffset.y == 0)
                 {
                     changeValue_Y = parentObj_Widget.height / 2;
 
@@ -446,6 +447,12 @@ public class UIGuide : UIBase {
     /// shows the talking-head box and hides it after 3 seconds.
     /// </summary>
     public void ShowRemind(int Types,GuideAttr attr) {
+
+        // An earlier step's timer would hide this step's notice or box early.
+        if (Routine != null) {
+
+            Client.StopMonoCoroutine(Routine);
+        }
 
         if(Types == 1)
         {

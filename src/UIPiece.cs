@@ -177,7 +177,7 @@ public class UIPiece : UIBase
             // 200.
             UIHelper.SetTexture(weaponTxt, gun.WeaponConfig.weaponPic,400,200);
         }
-            Items obtainWay = DataCenter.Instance.ItemsDB[(int)gun.WeaponID];
+            Items obtainWay = gun != null ? DataCenter.Instance.ItemsDB[(int)gun.WeaponID] : null;
             if (obtainWay != null && !string.IsNullOrEmpty(obtainWay.get))
             {
                 
@@ -447,7 +447,7 @@ public class UIPiece : UIBase
 
                 this.levelType = 9;
 
-                if (LevelTypeMgr.IsModeUnLock(LevelType.Level_Treasure_Type, true))
+                if (LevelTypeMgr.IsModeUnLock(LevelType.Level_Weapon_Master, true))
                 {
                      MatchDataMgr.Instance.SetMatchType(MatchDataMgr.MatchType.Master);
                      UIPVPMgr.Instance.LoadUI(CloseStorageAndPiece, UIPVPMgr.UIPVPType.Master);

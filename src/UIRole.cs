@@ -182,7 +182,7 @@ public class UIRole : UIBase
 	private void ClickPlayer(GameObject go)
 	{
 		showDescribe.text = selectPlayer.GetPlayerConfigAttr().heroDescribe;
-		curHP.text = "血量:" + selectPlayer.GetCombat();
+		curHP.text = "血量:" + selectPlayer.GetCurHP();
 		curDefence.text = "防御力:" + selectPlayer.GetCurDefense();
 		desDownAnim.Play("ef_wuqijieshao_x");
 		desUpAnim.Play("renwu");
@@ -276,7 +276,7 @@ public class UIRole : UIBase
 			itemList[i].name=roles[i].GetPlayerConfigAttr().id.ToString();
 			itemList[i].transform.Find("lbl_name").GetComponent<UILabel>().text = roles[i].GetPlayerConfigAttr().heroName;
 			itemList[i].transform.Find("redDot").gameObject.SetActive(RoleTalentMgr.Instance.CanUpTalents(roles[i].GetPlayerConfigAttr().id));
-			itemList[i].transform.Find("roleInfo/maxFight").GetComponent<UILabel>().text = "最高战斗力:"+roles[i].GetMaxHP().ToString();
+			itemList[i].transform.Find("roleInfo/maxFight").GetComponent<UILabel>().text = "最高战斗力:"+roles[i].GetMaxCombat().ToString();
 			itemList[i].transform.Find("roleInfo/maxHP").GetComponent<UILabel>().text = "最高生命值:" + roles[i].GetMaxHP().ToString();
 			itemList[i].transform.Find("roleInfo/maxDefense").GetComponent<UILabel>().text = "最高防御力:" + roles[i].GetMaxDefense().ToString();
 			bool have = RoleMgr.Instance.HaveRole(roles[i].GetPlayerConfigAttr().id);

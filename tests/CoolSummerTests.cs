@@ -103,6 +103,11 @@ public class CoolSummerTests : ServerTests
         Click(Info + "/BtnParticipate");
         Wait(() => View("Phone") != null);
         Assert.Equal("领取奖励", Text("Phone/lblTitle"));
+        // No number: the upload fails and the prize is still to claim.
+        Click("Phone/btnCommit");
+        Wait(() => View("Tip") != null && Text("Tip/content") == "网络异常，错误码：1");
+        Click(Info + "/BtnParticipate");
+        Wait(() => View("Phone") != null);
         View("Phone/inputPhone").GetComponent<UIInput>().value = "13800000000";
         View("Phone/inputAddress").GetComponent<UIInput>().value = "北京";
         Click("Phone/btnCommit");

@@ -179,6 +179,25 @@ public class GambleTests : ServerTests
     }
 
     [Fact]
+    public void ClosedServerDrawIsAskedForOnceATap()
+    {
+        int replies = 0;
+        Net.HttpHelper.HH.AddListener(tf.CSCmdType.CS_GET_ACTIVEINFO_RES, msg => replies++);
+        server.lotteryState = 1;
+        UIGambleMgr.Instance.LoadUI(null, null);
+        UIGamble gamble = View("Gamble").GetComponent<UIGamble>();
+        Wait(() => replies == 1);
+        Thread.Sleep(200);
+        Engine.Frames(30);
+        Assert.Equal(1, replies);
+        Assert.Equal("", Text(gamble.items[0], "Label"));
+
+        server.lotteryState = 2;
+        Click(gamble.activeOne);
+        Wait(() => Text(gamble.items[0], "Label") == "金币*500");
+    }
+
+    [Fact]
     public void LocalDrawPicksRowsByWeight()
     {
         OpenGamble();

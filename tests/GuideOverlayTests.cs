@@ -57,17 +57,23 @@ public class GuideOverlayTests
         Assert.False(g.gameObject.activeSelf);
         Assert.Equal(10, GuideRecordMgr.Instance.getGuideStep());
         HallSys.Instance.ShowMainUI();
+        View("MainMenu/left/btnSign").GetComponent<UIWidget>().pivotOffset = new Vector2(0, 0);
         GuideMgr.Instance.DoInstruction();
         Assert.Equal(1, CountViews("Guide"));
-        // the tip box sits below the main menu's sign-in icon (a 100x100 widget at the centre)
+        // the tip box sits below the main menu's sign-in icon (a 100x100 widget whose bottom-left
+        // corner is at the centre)
         Assert.Equal("fingers content tip tip/arrow blackbg", Shown(g));
-        AssertTip(g, 82, -200, -82, 50, 90);
+        AssertTip(g, 132, -150, -82, 50, 90);
         Assert.Equal("签到领奖励", Text(g, "content/content_label"));
         Assert.Equal(350, T(g, "content/content_label").GetComponent<UILabel>().width);
         Assert.Equal(new Vector3(-370, 0, 0), T(g, "content").localPosition);
         Assert.Equal(new Vector3(-200, -60, 0), T(g, "content/man_head").localPosition);
         Assert.False(tween.enabled);
         Assert.Equal(new Vector3(150, 80, 0), T(g, "fingers").localPosition);
+        Engine.Frames(80);
+        Assert.True(T(g, "content").gameObject.activeSelf);
+        // Shown again within the 3 s: the box stays its own full 3 s.
+        GuideMgr.Instance.DoInstruction();
         Engine.Frames(80);
         Assert.True(T(g, "content").gameObject.activeSelf);
         Engine.Frames(15);
@@ -82,7 +88,8 @@ public class GuideOverlayTests
     {
         new GameObject("Target").transform.position = new Vector3(100, 50, 0);
         UIGuide g = ShowStep(11);
-        Assert.Equal("tip efui_pingmushansuo3", Shown(g));
+        Assert.Equal("fingers tip efui_pingmushansuo3", Shown(g));
+        Assert.Equal(new Vector3(-150, 80, 0), T(g, "fingers").localPosition);
         Assert.Equal(new Vector3(100, 50, 0), T(g, "tip").localPosition);
 
         GuideMgr.Instance.FinishInstruction();

@@ -106,6 +106,9 @@ public class PieceTests : ServerTests
         Assert.Equal(new[] { "1 【剧情模式】 困难关卡内均掉落", "201 【挑战模式】 无尽挑战", "666 【活动中心】 累计充值活动可获取" }, Rows());
         PieceMgr.Instance.LoadUI(DataCenter.Instance.ItemsDB[2015]);
         Assert.Single(Rows());
+        // A gun that is not in the armoury: no sources.
+        PieceMgr.Instance.LoadUI(GunMgr.Instance.GetGunById(9999));
+        Assert.Empty(Rows());
         Click("Piece/btn_close");
         Assert.Null(View("Piece"));
         PieceMgr.Instance.LoadUI(DataCenter.Instance.ItemsDB[3001]);
@@ -142,6 +145,11 @@ public class PieceTests : ServerTests
         Assert.NotNull(MatchDataMgr.Instance.ScuffleBox);
         Goto(1103, "501");
         Opened("Arder");
+        // Weapon master opens at story level 6 (treasure hunting already at 2).
+        LevelPatternMgr.Instance.SetNormalLevelID(5);
+        Goto(1103, "901");
+        Assert.Equal("剧情进行到【第6关 最终决战】时开启", Text("Tip/content"));
+        LevelPatternMgr.Instance.SetNormalLevelID(6);
         Goto(1103, "901");
         Opened("PVP");
         Assert.Equal("武器大师", Text("PVP/title"));

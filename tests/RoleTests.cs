@@ -43,7 +43,8 @@ public class RoleTests
         Assert.Equal("jack(Clone)", Screen.Find("panel_charactor").GetChild(0).name);
         Assert.Equal("m4a1(Clone)", Screen.Find("panel_charactor").GetChild(0).GetChild(0).name);
         Assert.Equal("退役特种兵，擅长突击。", Text(Screen, "describe1/content"));
-        Assert.Equal("防御力:50", Text(Screen, "describe2/title2"));
+        Assert.Equal("血量:600 防御力:50", Text(Screen, "describe2/title") + " " + Text(Screen, "describe2/title2"));
+        Assert.Equal("最高战斗力:900 最高生命值:1000", Text(Item(101), "roleInfo/maxFight") + " " + Text(Item(101), "roleInfo/maxHP"));
         Assert.Equal(new[] { "Lv.1", "5级解锁", "10级解锁" },
             new[] { "skill1", "skill2", "skill3" }.Select(s => Text(Skills, "items/" + s + "/Level")));
 

@@ -56,6 +56,9 @@ public class SceneTests
     public void ZipLevelFromABundleCountsAsLevelThree()
     {
         SceneMgr.Instance.LoadZipLevel("Level01");
+        // A second call while the first loads is ignored.
+        SceneMgr.Instance.LoadZipLevel("Level02");
+        Assert.Equal(1, CountViews("Loading"));
         Wait(() => SceneManager.GetActiveScene().name == "Level01");
         Engine.Frame();
         Assert.Equal(-1, SceneManager.GetActiveScene().buildIndex);

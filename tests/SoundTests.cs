@@ -43,6 +43,8 @@ public class SoundTests
         sound.Stop();
 
         PlayerPrefs.SetString("EnableMusic", "0");
+        sound.Play("Audio/UIClip/Click");
+        Assert.False(Music.isPlaying);
         sound.Play("Audio/Music/Main", false);
         Assert.Equal("Main", Music.clip.name);
         Assert.False(Music.loop);

@@ -81,6 +81,7 @@ INSERT INTO LevelTypeAttr VALUES (5, 2);
 INSERT INTO LevelTypeAttr VALUES (6, 4);
 INSERT INTO LevelTypeAttr VALUES (7, 3);
 INSERT INTO LevelTypeAttr VALUES (8, 5);
+INSERT INTO LevelTypeAttr VALUES (9, 6);
 
 CREATE TABLE Lottery (id INTEGER PRIMARY KEY, activeType INTEGER, activeTab INTEGER, boxtype INTEGER, icon INTEGER, rewardId INTEGER, weight INTEGER);
 -- The draw screen's local tab (activeType 1, Gamble.LocalActiveType): slot activeTab, drawn by weight;
@@ -104,7 +105,7 @@ INSERT INTO GuideAttr VALUES (3, 2, 1, 3, 0, 2, '200,0,0.5', '去商店看看', 
 -- Steps 10-12: overlay rows covering each UIGuide branch (tip box by arrow type, notice, talking head, masks, blue backgrounds, finger).
 INSERT INTO GuideAttr VALUES (10, 10, 1, 1, 0, 2, '0-200,-100,1', '点这里开火', '100,-50', '400,200', 3, '敌人来了', '', 1, 1);
 INSERT INTO GuideAttr VALUES (11, 10, 2, 3, 1, 0, '150,80,0.5', '每天来签到', 'MainMenu/left/btnSign', '300,100', 3, '签到领奖励', '400,120', 2, 0);
-INSERT INTO GuideAttr VALUES (12, 11, 1, 0, 0, 3, '', '看这里', '3D_Target', '200,100', 3, '', '', 0, 0);
+INSERT INTO GuideAttr VALUES (12, 11, 1, 0, 0, 3, '-150,80,0.5', '看这里', '3D_Target', '200,100', 3, '', '', 0, 0);
 INSERT INTO GuideAttr VALUES (13, 12, 1, 2, 0, 0, '', '向右', '0,0', '200,100', 3, '', '', 0, 0);
 INSERT INTO GuideAttr VALUES (14, 12, 2, 4, 0, 0, '', '向下偏右', '0,0', '200,100', 3, '', '', 0, 0);
 INSERT INTO GuideAttr VALUES (15, 12, 3, 5, 0, 0, '', '向上', '0,0', '200,100', 3, '', '', 0, 0);
@@ -134,9 +135,9 @@ INSERT INTO Weapon VALUES (1104, 104, 0, 'awm', 'AWM', 4, 'UI/Gun/awm', '2,2023,
 INSERT INTO Weapon VALUES (1206, 106, 0, 'golden_ak', '黄金AK', 4, 'UI/Gun/golden_ak', '2,2019,60', 1, 0, 0, 4, 10, 400);
 
 CREATE TABLE Hero (id INTEGER PRIMARY KEY, goods_id INTEGER, heroName TEXT, heroDescribe TEXT, pic TEXT, pic_dikuang TEXT,
-    heroModel TEXT, starter INTEGER, talents TEXT, combat INTEGER, defense INTEGER, maxHP INTEGER, maxDefense INTEGER);
+    heroModel TEXT, starter INTEGER, talents TEXT, combat INTEGER, defense INTEGER, maxHP INTEGER, maxDefense INTEGER, hp INTEGER, maxCombat INTEGER);
 -- heroModel: Resources/Model/Hero/<name>; starter: a new player owns and wears it; talents: its three talents' mids.
-INSERT INTO Hero VALUES (101, 47, '杰克', '退役特种兵，擅长突击。', 'UI/Hero/jack', 'UI/Hero/jack_bg', 'jack', 1, '1,2,3', 500, 50, 1000, 100);
-INSERT INTO Hero VALUES (102, 1, '艾米', '狙击手，百步穿杨。', 'UI/Hero/amy', 'UI/Hero/amy_bg', 'amy', 0, '4,5,6', 650, 40, 1200, 90);
-INSERT INTO Hero VALUES (103, 8, '雷恩', '重装战士，皮糙肉厚。', 'UI/Hero/ryan', 'UI/Hero/ryan_bg', 'ryan', 0, '1,2,3', 800, 80, 1600, 160);
-INSERT INTO Hero VALUES (104, 68, '凯特', '特工，身手敏捷。', 'UI/Hero/kate', 'UI/Hero/kate_bg', 'kate', 0, '4,5,6', 900, 60, 1800, 120);
+INSERT INTO Hero VALUES (101, 47, '杰克', '退役特种兵，擅长突击。', 'UI/Hero/jack', 'UI/Hero/jack_bg', 'jack', 1, '1,2,3', 500, 50, 1000, 100, 600, 900);
+INSERT INTO Hero VALUES (102, 1, '艾米', '狙击手，百步穿杨。', 'UI/Hero/amy', 'UI/Hero/amy_bg', 'amy', 0, '4,5,6', 650, 40, 1200, 90, 700, 1100);
+INSERT INTO Hero VALUES (103, 8, '雷恩', '重装战士，皮糙肉厚。', 'UI/Hero/ryan', 'UI/Hero/ryan_bg', 'ryan', 0, '1,2,3', 800, 80, 1600, 160, 900, 1400);
+INSERT INTO Hero VALUES (104, 68, '凯特', '特工，身手敏捷。', 'UI/Hero/kate', 'UI/Hero/kate_bg', 'kate', 0, '4,5,6', 900, 60, 1800, 120, 1000, 1500);

@@ -24,6 +24,8 @@ public class GameServer
     readonly HttpListener listener = new HttpListener();
     /// <summary>Picks the draws; a test may replace it to fix the next slot.</summary>
     public Random random = new Random();
+    /// <summary>The lucky draw's state (2: running); a test may close it.</summary>
+    public int lotteryState = 2;
     readonly long startTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     /// <summary>Uploaded scores: rank type -> player name -> score (a test may fill it).</summary>
     public readonly Dictionary<int, Dictionary<string, int>> scores = new Dictionary<int, Dictionary<string, int>>();
@@ -197,6 +199,7 @@ public class GameServer
                 res.pvp_rank_info = new PvpRankActiveInfo { end_time_stamp = (int)(startTime + 7 * Day) };
                 break;
             case EnmActiveType.EnmActiveTypeLottery:
+                res.state = lotteryState;
                 res.draw_info = new DrawInfo { active_id = LotteryId };
                 res.draw_info.jockpots_list.AddRange(jackpot);
                 break;

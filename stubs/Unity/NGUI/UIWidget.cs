@@ -6,7 +6,8 @@ public class UIWidget : MonoBehaviour
     public Color color { get; set; } = Color.white;
     public int width { get; set; } = 100;
     public int height { get; set; } = 100;
-    public Vector2 pivotOffset => new Vector2(0.5f, 0.5f);
+    // 0 to 1 on each axis (left/bottom 0, centre 0.5, right/top 1); NGUI derives it from the pivot.
+    public Vector2 pivotOffset { get; set; } = new Vector2(0.5f, 0.5f);
     public virtual Texture mainTexture { get => null; set { } }
 
     public void SetDimensions(int w, int h) { width = w; height = h; }

@@ -137,7 +137,7 @@ public class ActiveCoolSummerMode : IActiveMode
         {
             if (m_isPrize)
             {
-                if ((int)m_ranking > 0 && (int)m_ranking < 10000)
+                if (m_ranking > 0 && m_ranking < 10000)
                 {
                     m_window.m_lblPromptT.text = string.Format("恭喜你最终排名第{0}名!", m_ranking);
                     m_window.m_lblPromptT.gameObject.SetActive(true);
@@ -199,7 +199,7 @@ public class ActiveCoolSummerMode : IActiveMode
     {
         if (m_isUid)
         {
-            if (m_isPrize && !m_storageModel.IsReceive() && (int)m_ranking > 0 && (int)m_ranking < 10000)
+            if (m_isPrize && !m_storageModel.IsReceive() && m_ranking > 0 && m_ranking < 10000)
             {
                 HairReward();
             }

@@ -48,7 +48,7 @@ public class GuideRecordMgr  {
            guideDataModel.AddLocalData((int)type, times);
            return;
        }
-       int type1Num = (int)type1.Value;
+       int type1Num = type1.Value;
        type1Num += times;
 
        guideDataModel.AddLocalData((int)type, type1Num);
@@ -64,7 +64,7 @@ public class GuideRecordMgr  {
 			guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_BuyGun,times);
 			return;
 		}
-		int type1Num = (int)type1.Value;
+		int type1Num = type1.Value;
 		type1Num += times;
 
 		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_BuyGun,type1Num);
@@ -81,7 +81,7 @@ public class GuideRecordMgr  {
 			guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_STRENGTH,times);
 			return;
 		}
-		int type1Num = (int)type1.Value;
+		int type1Num = type1.Value;
 		type1Num += times;
 
 		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_STRENGTH,type1Num);
@@ -99,7 +99,7 @@ public class GuideRecordMgr  {
 			guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_ChangGun,times);
 			return;
 		}
-		int type1Num = (int)type1.Value;
+		int type1Num = type1.Value;
 		type1Num += times;
 
 		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_ChangGun,type1Num);
@@ -116,7 +116,7 @@ public class GuideRecordMgr  {
 			guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_RisingGun,times);
 			return;
 		}
-		int type1Num = (int)type1.Value;
+		int type1Num = type1.Value;
 		type1Num += times;
 
 		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_RisingGun,type1Num);
@@ -133,7 +133,7 @@ public class GuideRecordMgr  {
             guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_ChangClicp, times);
             return;
         }
-        int type1Num = (int)type1.Value;
+        int type1Num = type1.Value;
         type1Num += times;
 
         guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_ChangClicp, type1Num);
@@ -150,7 +150,7 @@ public class GuideRecordMgr  {
             guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit, times);
             return;
         }
-        int type1Num = (int)type1.Value;
+        int type1Num = type1.Value;
         type1Num += times;
 
         guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit, type1Num);
@@ -167,7 +167,7 @@ public class GuideRecordMgr  {
             guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler, times);
             return;
         }
-        int type1Num = (int)type1.Value;
+        int type1Num = type1.Value;
         type1Num += times;
 
         guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler, type1Num);
@@ -184,7 +184,7 @@ public class GuideRecordMgr  {
 
 		StorageGuideData type1 = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_Step);
 		if (type1 != null) {
-			return (int)type1.Value;
+			return type1.Value;
 		}
 		return 0;
 	}
@@ -197,7 +197,7 @@ public class GuideRecordMgr  {
 
         StorageGuideData type1 = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler);
         if (type1 != null) {
-            return (int)type1.Value;
+            return type1.Value;
         }
         return 0;
     }
@@ -211,7 +211,7 @@ public class GuideRecordMgr  {
 
         StorageGuideData type1 = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit);
         if (type1 != null) {
-            return (int)type1.Value;
+            return type1.Value;
         }
         return 0;
     }
@@ -229,7 +229,7 @@ public class GuideRecordMgr  {
 		
 		StorageGuideData type1 = guideDataModel.GetLocalData ((int)type);
 		if (type1 != null) {		
-			if ((int)type1.Value > min) {				
+			if (type1.Value > min) {				
 				return false;
 			}
 		}

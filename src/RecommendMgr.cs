@@ -150,7 +150,7 @@ public class RecommendMgr
     void EquipItem(GameObject go)
     {
         // ReplaceGun takes the gun's UniqueID, not its WeaponID.
-        GunMgr.Instance.ReplaceGun((int)curData.UniqueID);
+        GunMgr.Instance.ReplaceGun(curData.UniqueID);
 
         UILevelCommonMgr.Instance.RefreshFromBagCommon();
 

@@ -87,7 +87,7 @@ public class SignMgr
     {
         LocalSignDay = LocalStorageMgr.Instance.GetLocalData<StorageModel>(GoodsFactory.Types.TFire_SignDay);
         // An empty saved value means day 0; int.Parse throws if the stored text is not a number.
-        dayIndex = !string.IsNullOrEmpty((string)LocalSignDay.SaveValue) ? int.Parse((string)LocalSignDay.SaveValue) : 0;
+        dayIndex = !string.IsNullOrEmpty(LocalSignDay.SaveValue) ? int.Parse(LocalSignDay.SaveValue) : 0;
 
         string pastTime = LocalSignDay.LoadUpTeim();
         if (pastTime == null || pastTime.Length < 1)

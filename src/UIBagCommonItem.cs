@@ -169,7 +169,7 @@ public class UIBagCommonItem : MonoBehaviour
             if (isHave)
             {
                 // isMaxAll takes the UniqueID, while HaveGun above takes the WeaponID.
-                if (GunMgr.Instance.isMaxAll((int)gun.UniqueID))
+                if (GunMgr.Instance.isMaxAll(gun.UniqueID))
                 {
                     btnStrengthen.SetActive(false);
                     sprMax.SetActive(true);
@@ -204,7 +204,7 @@ public class UIBagCommonItem : MonoBehaviour
                 btnDress.SetActive(false);
                 btnUndress.SetActive(false);
                 // Weapon ID 1206 shows the not-for-sale marker in place of the buy button.
-                if ((int)gun.WeaponID == 1206)
+                if (gun.WeaponID == 1206)
                 {
                     objNoSale.SetActive(true);
                     btnBuy.SetActive(false);
@@ -277,7 +277,7 @@ public class UIBagCommonItem : MonoBehaviour
                 sprLevel.gameObject.SetActive(false);
             }
 
-            UIStorage.SetGunQualityTexture(txtSelf, (int)gun.WeaponQualityGrade);
+            UIStorage.SetGunQualityTexture(txtSelf, gun.WeaponQualityGrade);
 
             sprType.gameObject.SetActive(true);
             // Types 1 to 4 map to type sprites; any other value hides the icon.
@@ -406,7 +406,7 @@ public class UIBagCommonItem : MonoBehaviour
         else if (curType == 2)
         {
             // The gun is looked up by WeaponID, then ReplaceGun is given its UniqueID.
-            GunMgr.Instance.ReplaceGun((int)GunMgr.Instance.GetGunByWeaponID(int.Parse(go.transform.parent.name)).UniqueID);
+            GunMgr.Instance.ReplaceGun(GunMgr.Instance.GetGunByWeaponID(int.Parse(go.transform.parent.name)).UniqueID);
         }
         // Subscribers are notified only after the hero or gun has been switched.
         if (DressPresentWeapon != null)

@@ -281,7 +281,7 @@ public class UIGambleMgr
                 {
                     // The local prize rows are queried once per instance. Building a new instance
                     // after CloseSelf queries them again.
-                    gotLotterys = GetGambleAward((int)gambles.GambleDatas[selectObj.name].type);
+                    gotLotterys = GetGambleAward(gambles.GambleDatas[selectObj.name].type);
                 }
                 for (i = 0; i < gotLotterys.Count; i++)
                 {
@@ -562,7 +562,7 @@ public class UIGambleMgr
         // and only displayed after the animation.
         gamble.forbidClick.SetActive(true);
         CurrencyMgr.Instance.UseDiamond(500);
-        Lottery lottery = GetGambleResult((int)gambles.GambleDatas[selectObj.name].type);
+        Lottery lottery = GetGambleResult(gambles.GambleDatas[selectObj.name].type);
 
         GoodsFactory.GoodsStandard[] reward;
         // A positive boxtype draws from a LotteryMgr box, and rewardId is ignored.

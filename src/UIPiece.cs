@@ -171,13 +171,13 @@ public class UIPiece : UIBase
             weaponName.text = gun.WeaponConfig.weaponName;
             // The owned count comes from the first cost goods of weaponPieces, taken as the piece
             // item.
-            pieceNumber.text = ItemMgr.Instance.GetItemNum((int)GoodsFactory.GetCostGoods(gun.WeaponConfig.weaponPieces)[0].GoodsID).ToString();
+            pieceNumber.text = ItemMgr.Instance.GetItemNum(GoodsFactory.GetCostGoods(gun.WeaponConfig.weaponPieces)[0].GoodsID).ToString();
 
             // Unlike the material path, the weapon texture is set with an explicit size of 400 by
             // 200.
             UIHelper.SetTexture(weaponTxt, gun.WeaponConfig.weaponPic,400,200);
         }
-            Items obtainWay = gun != null ? DataCenter.Instance.ItemsDB[(int)gun.WeaponID] : null;
+            Items obtainWay = gun != null ? DataCenter.Instance.ItemsDB[gun.WeaponID] : null;
             if (obtainWay != null && !string.IsNullOrEmpty(obtainWay.get))
             {
                 

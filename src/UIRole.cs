@@ -133,7 +133,7 @@ public class UIRole : UIBase
 							break;
 						}
 						RefreshCurTalent(curTalents[i]);
-						curTalentsLevel[i].text = new StringBuilder().Append("Lv.").Append((int)talentsDic[curTalents[i]].level).ToString();
+						curTalentsLevel[i].text = new StringBuilder().Append("Lv.").Append(talentsDic[curTalents[i]].level).ToString();
 						break;
 					}
 				}
@@ -474,7 +474,7 @@ public class UIRole : UIBase
 					if (curTalents[i].GetComponent<UIToggle>().value)
 					{
 						RefreshCurTalent(curTalents[i]);
-						curTalentsLevel[i].text = new StringBuilder().Append("Lv.").Append((int)talentsDic[curTalents[i]].level).ToString();
+						curTalentsLevel[i].text = new StringBuilder().Append("Lv.").Append(talentsDic[curTalents[i]].level).ToString();
 						break;
 					}
 				}

@@ -28,11 +28,11 @@ public class UIRoleSkillEffect : MonoBehaviour {
     {
         // A stored level of 0 is read as level 1, so config lookups never ask for level 0.
         int cindex = 1;
-        if ((int)data.level != 0)
+        if (data.level != 0)
         {
-            cindex = (int)data.level;
+            cindex = data.level;
         }
-        TalentItem curEquipTalentItem = RoleTalentMgr.QueryEquipConfig((int)data.mid, cindex);
+        TalentItem curEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, cindex);
         TalentItem nextEquipTalentItem = null;
         TalentItem maxEquipTalentItem = null;
         // Each skill slot has its own level cap: skill1 20, skill2 10, skill3 5. An unmatched name
@@ -40,10 +40,10 @@ public class UIRoleSkillEffect : MonoBehaviour {
         switch (name)
         {
             case "skill1":
-                maxEquipTalentItem = RoleTalentMgr.QueryEquipConfig((int)data.mid, 20);
+                maxEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, 20);
                 if ((cindex + 1) <= 20)
                 {
-                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig((int)data.mid, cindex + 1);
+                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, cindex + 1);
                     nextSkillDes.text = nextEquipTalentItem.add + nextEquipTalentItem.impactValue;
                 }
                 else
@@ -52,10 +52,10 @@ public class UIRoleSkillEffect : MonoBehaviour {
                 }
                 break;
             case "skill2":
-                maxEquipTalentItem = RoleTalentMgr.QueryEquipConfig((int)data.mid, 10);
+                maxEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, 10);
                 if ((cindex + 1) <= 10)
                 {
-                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig((int)data.mid, cindex + 1);
+                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, cindex + 1);
                     nextSkillDes.text = nextEquipTalentItem.add + nextEquipTalentItem.impactValue;
                 }
                 else
@@ -64,10 +64,10 @@ public class UIRoleSkillEffect : MonoBehaviour {
                 }
                 break;
             case "skill3":
-                maxEquipTalentItem = RoleTalentMgr.QueryEquipConfig((int)data.mid, 5);
+                maxEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, 5);
                 if ((cindex + 1) <= 5)
                 {
-                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig((int)data.mid, cindex + 1);
+                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, cindex + 1);
                     nextSkillDes.text = nextEquipTalentItem.add + nextEquipTalentItem.impactValue;
                 }
                 else

@@ -270,7 +270,7 @@ public class UIGambleMgr
                 {
                     //请求活动信息
                     CSGetActiveInfoReq req = new CSGetActiveInfoReq();
-                    req.active_type = 10;
+                    req.active_type = (int)EnmActiveType.EnmActiveTypeLottery;
                     // The reply goes to OnGetNetGambleOne, which calls ActivityInit and then, with a
                     // running draw, this method again to draw the tab.
                     HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVEINFO_REQ, req);
@@ -308,7 +308,7 @@ public class UIGambleMgr
                 {
                     CSDrawReq req = new CSDrawReq();
                     req.active_id = validDraw.active_id;
-                    req.active_type = 10;
+                    req.active_type = (int)EnmActiveType.EnmActiveTypeLottery;
                     // Sends the locally stored draw count, which grows only after a successful
                     // server draw.
                     req.draw_times = gambleTimes;
@@ -463,8 +463,7 @@ public class UIGambleMgr
 
     void RefreshUI()
     {
-        // 10 matches the active_type sent with the draw requests.
-        LevelRewardActionMgr.Instance.LoadPhoneUI(gotGoods, 10, validDraw.active_id, "抽奖活动");
+        LevelRewardActionMgr.Instance.LoadPhoneUI(gotGoods, (int)EnmActiveType.EnmActiveTypeLottery, validDraw.active_id, "抽奖活动");
     }
 
     /// <summary>

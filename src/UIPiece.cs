@@ -115,8 +115,8 @@ public class UIPiece : UIBase
     private void GotoLottery(GameObject go)
     {
         CSGetActiveInfoReq active = new CSGetActiveInfoReq();
-        // active_type 10 selects lottery data. The response goes to ReceivePVPActive, case 10.
-        active.active_type = 10;
+        // Selects lottery data. The response goes to ReceivePVPActive.
+        active.active_type = (int)EnmActiveType.EnmActiveTypeLottery;
         HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVEINFO_REQ, active);
     }
 
@@ -320,7 +320,7 @@ public class UIPiece : UIBase
 
                 // this.levelType records which mode was tapped. Asynchronous responses such as
                 // server time and my rank read it later to decide which screen to open.
-                this.levelType = 1;
+                this.levelType = (int)LevelType.Level_Normal_Type;
      
                 // This branch is material mode, recognised by the title text set in
                 // SetCurItemData.
@@ -345,7 +345,7 @@ public class UIPiece : UIBase
                 break;
             case LevelType.Level_Endless_Type:
 
-                this.levelType = 2;
+                this.levelType = (int)LevelType.Level_Endless_Type;
 
                 if (LevelTypeMgr.IsModeUnLock(LevelType.Level_Endless_Type, true))
                 {
@@ -366,7 +366,7 @@ public class UIPiece : UIBase
             case LevelType.Level_Guard_Type:
                 break;
             case LevelType.Level_PVP_Type:
-                this.levelType = 4;
+                this.levelType = (int)LevelType.Level_PVP_Type;
                 if (LevelTypeMgr.IsModeUnLock(LevelType.Level_PVP_Type, true))
                 {
                     if (UserMgr.Instance.IsNewUser())
@@ -382,7 +382,7 @@ public class UIPiece : UIBase
                 break;
             case LevelType.Level_Treasure_Type:
 
-                this.levelType = 5;
+                this.levelType = (int)LevelType.Level_Treasure_Type;
 
                 if (LevelTypeMgr.IsModeUnLock(LevelType.Level_Treasure_Type, true))
                 {
@@ -400,7 +400,7 @@ public class UIPiece : UIBase
                 break;
             case LevelType.Level_Melee_type:
 			    
-                this.levelType = 6;
+                this.levelType = (int)LevelType.Level_Melee_type;
 
                 if (LevelTypeMgr.IsModeUnLock(LevelType.Level_Melee_type, true))
                 {
@@ -415,7 +415,7 @@ public class UIPiece : UIBase
                 }
                 break;
             case LevelType.Level_Boss_type:
-                this.levelType = 7;
+                this.levelType = (int)LevelType.Level_Boss_type;
                 if (LevelTypeMgr.IsModeUnLock(LevelType.Level_Boss_type, true))
                 {
                     if (UserMgr.Instance.IsNewUser())
@@ -430,7 +430,7 @@ public class UIPiece : UIBase
                 }
                 break;
             case LevelType.Level_GunKing_type:
-                this.levelType = 8;
+                this.levelType = (int)LevelType.Level_GunKing_type;
                 // Unlike the other modes, the unlock check for this one is done inside
                 // GotoGunKingMode, after the new-user check.
                 if (UserMgr.Instance.IsNewUser())
@@ -445,7 +445,7 @@ public class UIPiece : UIBase
             case LevelType.Level_Weapon_Master:
 
 
-                this.levelType = 9;
+                this.levelType = (int)LevelType.Level_Weapon_Master;
 
                 if (LevelTypeMgr.IsModeUnLock(LevelType.Level_Weapon_Master, true))
                 {
@@ -468,8 +468,8 @@ public class UIPiece : UIBase
     private void RequestPVPActive()
     {
         CSGetActiveInfoReq active = new CSGetActiveInfoReq();
-        // active_type 2 selects PVP data. The response goes to ReceivePVPActive, case 2.
-        active.active_type = 2;
+        // Selects PVP data. The response goes to ReceivePVPActive.
+        active.active_type = (int)EnmActiveType.EnmActiveTypePvp;
         HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVEINFO_REQ, active);
     }
     private void OnEnable()
@@ -547,13 +547,13 @@ public class UIPiece : UIBase
                     int _curDate = int.Parse(date.ToString("yyyyMMdd"));
                     // levelType 2 is endless, which goes on to the rank request. levelType 7 is
                     // boss, which opens the boss screen directly.
-                    if (levelType == 2)
+                    if (levelType == (int)LevelType.Level_Endless_Type)
                     {
                         ModeChallengeDataMgr.Instance.SetData(_curDate);
                         OnNetJudge(2);
                     }
 
-                    else if (levelType == 7)
+                    else if (levelType == (int)LevelType.Level_Boss_type)
                     {
                         // The close path is decided when the boss screen closes, based on the
                         // title at that moment.
@@ -655,12 +655,12 @@ public class UIPiece : UIBase
                 {
                     switch (pvp_res.active_type)
                     {
-                        case 2:
+                        case (int)EnmActiveType.EnmActiveTypePvp:
                             HallSys.Instance.SetPVPActiveInfo(pvp_res.pvp_rank_info);
                             RequestMyPVPRank();
                             break;
                         //抽奖
-                        case 10:
+                        case (int)EnmActiveType.EnmActiveTypeLottery:
                             UIGambleMgr.Instance.LoadUI(CloseStorageAndPiece, msg, 2);
                             break;
                     }
@@ -700,11 +700,11 @@ public class UIPiece : UIBase
                     MatchDataMgr.Instance.SetNetData(res.my_rank_info);
                     // The rank data is stored first. After that, PVP (4) fetches the leaderboard
                     // and melee (6) fetches the scuffle box before opening its screen.
-                    if (levelType == 4)//pvp
+                    if (levelType == (int)LevelType.Level_PVP_Type)//pvp
                     {
                         OnNetJudge(1);
                     }
-                    else if (levelType == 6)//乱斗
+                    else if (levelType == (int)LevelType.Level_Melee_type)//乱斗
                     {
                         // This is a one-shot listener, removed at the end of OnQueryScuffleBoxRes.
                         HttpHelper.HH.AddListener(CSCmdType.CS_QUERY_SCUFFLE_BOX_RES, OnQueryScuffleBoxRes);

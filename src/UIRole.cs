@@ -105,7 +105,7 @@ public class UIRole : UIBase
 	{
 		if(result)
 		{
-			if (goodsId == 51)
+			if (goodsId == GameGoodsID.MaxSkill)
 			{
 				for (int j = 0; j < particles.Length; j++) 
 				{

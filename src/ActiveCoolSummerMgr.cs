@@ -143,11 +143,11 @@ public class ActiveCoolSummerMgr
     {
         CallBack = _CallBack;
 
-        Net.HttpHelper.HH.AddListener(CSCmdType.GET_SERVER_TIME_RES, OnGetSeverTime);
+        Net.HttpHelper.HH.AddListener(CSCmdType.GET_SERVER_TIME_RES, OnGetServerTime);
         Net.HttpHelper.HH.SendMsg(CSCmdType.GET_SERVER_TIME_REQ, new GetServerTimeReq());
     }
 
-    public void OnGetSeverTime(Net.Message msg)
+    public void OnGetServerTime(Net.Message msg)
     {
         if (msg != null)
         {
@@ -158,7 +158,7 @@ public class ActiveCoolSummerMgr
                 CallBack();
             }
         }
-        Net.HttpHelper.HH.RemoveListener(CSCmdType.GET_SERVER_TIME_RES, OnGetSeverTime);
+        Net.HttpHelper.HH.RemoveListener(CSCmdType.GET_SERVER_TIME_RES, OnGetServerTime);
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ public static class DataStatistics
     /// <summary>
     /// 枪王赛战绩
     /// </summary>
-    public static void StatistcsGunking(int winNum, int enrolWay)
+    public static void StatisticsGunking(int winNum, int enrolWay)
     {
         events.Add("gunking:" + winNum + "," + enrolWay);
     }
@@ -21,7 +21,7 @@ public static class DataStatistics
     /// <summary>
     /// 抽奖结果类型
     /// </summary>
-    public static void StatistcsLottery(string type)
+    public static void StatisticsLottery(string type)
     {
         events.Add("lottery:" + type);
     }

@@ -10,7 +10,7 @@ public class GuideModel {
     /// <summary>
     /// 根据指引步骤获取指引信息
     /// </summary>
-    public List<GuideAttr> QueryGuideAttr(int guideSetp, int guideSubStep)
+    public List<GuideAttr> QueryGuideAttr(int guideStep, int guideSubStep)
     {
         // The pooled builder goes back to the cache in GetStringAndRelease and must not be touched
         // after that call.
@@ -18,7 +18,7 @@ public class GuideModel {
         stringBuilder.Append("select * from ");
         stringBuilder.Append(GuideAttr.tableName);
         stringBuilder.Append(" where guideStep = ");
-        stringBuilder.Append(guideSetp);
+        stringBuilder.Append(guideStep);
         stringBuilder.Append(" and guideSubStep = ");
         stringBuilder.Append(guideSubStep);
         string sql = LuaInterface.StringBuilderCache.GetStringAndRelease(stringBuilder);
@@ -30,13 +30,13 @@ public class GuideModel {
     /// <summary>
     /// 获取某个大步骤的子指引数量
     /// </summary>
-    public int QueryGuideAttrSubstepCount(int guideSetp)
+    public int QueryGuideAttrSubstepCount(int guideStep)
     {
         System.Text.StringBuilder stringBuilder = LuaInterface.StringBuilderCache.Acquire(256);
         stringBuilder.Append("select * from ");
         stringBuilder.Append(GuideAttr.tableName);
         stringBuilder.Append(" where guideStep = ");
-        stringBuilder.Append(guideSetp);
+        stringBuilder.Append(guideStep);
         string sql = LuaInterface.StringBuilderCache.GetStringAndRelease(stringBuilder);
 
         List<GuideAttr> attrList = DataCenter.Instance.GuideAttrDB.Query(sql);

@@ -28,12 +28,12 @@ public class GuideRecordMgr  {
 	/// <summary>
 	/// 设置引导步骤
 	/// </summary>
-	/// <param name="setp">Setp.</param>
-	public void SetGuideStep(int setp){
+	/// <param name="step">Step.</param>
+	public void SetGuideStep(int step){
 
 		// AddLocalData both creates and overwrites a key, as the counters below show by passing
 		// the new total. So this replaces the saved step rather than adding to it.
-		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_Step,setp);
+		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_Step,step);
 
 	}
 
@@ -74,7 +74,7 @@ public class GuideRecordMgr  {
 	/// <summary>
 	/// 添加强化枪次数
 	/// </summary>
-	public void AddStrenghtTimes(int times){
+	public void AddStrengthTimes(int times){
 		
 		StorageGuideData type1 = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_STRENGTH);
 		if (type1 == null) {
@@ -126,7 +126,7 @@ public class GuideRecordMgr  {
     /// <summary>
     /// 添加医疗弹次数
     /// </summary>
-    public void AddChangeClicpTimes(int times) {
+    public void AddChangeClipTimes(int times) {
 
         StorageGuideData type1 = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_ChangClicp);
         if (type1 == null) {
@@ -207,7 +207,7 @@ public class GuideRecordMgr  {
     /// 获取使用医疗包次数
     /// </summary>
     /// <returns></returns>
-    public int getTrrigeMedicalKitTimes() {
+    public int getTriggerMedicalKitTimes() {
 
         StorageGuideData type1 = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit);
         if (type1 != null) {

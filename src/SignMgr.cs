@@ -74,7 +74,7 @@ public class SignMgr
         dayIndex++;
         LocalSignDay.SaveValue = dayIndex.ToString();
         LocalSignDay.Save();
-        LocalSignDay.SaveUpTeim(DateTime.Now.ToString());
+        LocalSignDay.SaveUpTime(DateTime.Now.ToString());
 
         isShow = false;
         if (HallSys.Instance.GetUIMainMenu() != null)
@@ -89,7 +89,7 @@ public class SignMgr
         // An empty saved value means day 0; int.Parse throws if the stored text is not a number.
         dayIndex = !string.IsNullOrEmpty(LocalSignDay.SaveValue) ? int.Parse(LocalSignDay.SaveValue) : 0;
 
-        string pastTime = LocalSignDay.LoadUpTeim();
+        string pastTime = LocalSignDay.LoadUpTime();
         if (pastTime == null || pastTime.Length < 1)
         {
             // With no saved time, DateTime's default value (year 1) is used as the last sign-in

@@ -19,12 +19,12 @@ public class StorageModel
         PlayerPrefs.SetString(key, SaveValue);
     }
 
-    public void SaveUpTeim(string time)
+    public void SaveUpTime(string time)
     {
         PlayerPrefs.SetString(key + "_UpTime", time);
     }
 
-    public string LoadUpTeim()
+    public string LoadUpTime()
     {
         return PlayerPrefs.GetString(key + "_UpTime", string.Empty);
     }

@@ -330,7 +330,7 @@ public class UIGambleMgr
                     // This check and UseDiamond(500) in LocalGambleOne must use the same price.
                     if (CurrencyMgr.Instance.CanCostDiamond(500))
                     {
-                        DataStatistics.StatistcsLottery("game_item");
+                        DataStatistics.StatisticsLottery("game_item");
                         LocalGambleOne();
                     }
                     else//价格与钱不匹配请求支付
@@ -353,7 +353,7 @@ public class UIGambleMgr
         CSDrawRes body = msg.Body<CSDrawRes>();
         if (body != null && body.status == 0)
         {
-            DataStatistics.StatistcsLottery("telephone_fare");
+            DataStatistics.StatisticsLottery("telephone_fare");
             gotReward = body.jockpot;
             //处理货币
             GoodsFactory.GoodsStandard reward = new GoodsFactory.GoodsStandard();

@@ -321,9 +321,9 @@ public class UIGuide : UIBase {
             if (parentObj != null)
             {
                 GameObject CameraObj = GameObject.Find("Client/UI Root/Camera");
-                Camera jp_Camera = CameraObj.GetComponent<Camera>();
+                Camera uiCamera = CameraObj.GetComponent<Camera>();
                 //世界坐标转屏幕坐标
-                pos = jp_Camera.WorldToScreenPoint(parentObj.transform.position);
+                pos = uiCamera.WorldToScreenPoint(parentObj.transform.position);
                 UIWidget parentObj_Widget = parentObj.GetComponent<UIWidget>();
                 //取UI组件的宽高信息
                 widgetPos_X = parentObj_Widget.width;
@@ -473,11 +473,11 @@ public class UIGuide : UIBase {
 
             contentSprite.height = int.Parse(sizeArray[1]);
 
-            UISprite hedaSprite = manHead.GetComponent<UISprite>();
+            UISprite headSprite = manHead.GetComponent<UISprite>();
 
             // The head sits on the box's bottom-left corner, so the label is narrower by half the
             // head's width.
-            contentLabel.width = contentSprite.width - hedaSprite.width / 2;
+            contentLabel.width = contentSprite.width - headSprite.width / 2;
 
             contentLabel.height = contentSprite.height;
 
@@ -487,7 +487,7 @@ public class UIGuide : UIBase {
 
             // Example: screen 1280, head 100, box 400 gives x = -640+20+50+200 = -370. The box's
             // left edge is then 70 px from the screen edge, which is 20 plus half the head.
-            contentObject.transform.localPosition = new Vector3((-screenWidth / 2) + 20 + hedaSprite.width / 2 + contentSprite.width / 2, 0, 0);
+            contentObject.transform.localPosition = new Vector3((-screenWidth / 2) + 20 + headSprite.width / 2 + contentSprite.width / 2, 0, 0);
 
             manHead.transform.localPosition = new Vector3(-contentSprite.width / 2, -contentSprite.height / 2, 0f);
 
@@ -565,7 +565,7 @@ public class UIGuide : UIBase {
     }
     
     
-    public void ShowGuideObejct(){
+    public void ShowGuideObject(){
         transform.gameObject.SetActive(true);
     }
     

@@ -7,7 +7,7 @@ public class UILottery : UIBase
 {
     public GameObject btnDrawSilver;
     public GameObject btnDrawGold;
-    private Transform caechTr;
+    private Transform cacheTr;
     
     //instance 刷新使用
     public UILabel lblSilver;
@@ -17,13 +17,13 @@ public class UILottery : UIBase
     {
         // This Awake hides the base one, so base.Awake is called explicitly.
         base.Awake();
-        caechTr = transform;
-        btnDrawSilver = caechTr.Find("silver/btnDrawSilver").gameObject;
-        btnDrawGold = caechTr.Find("gold/btnDrawGold").gameObject;
+        cacheTr = transform;
+        btnDrawSilver = cacheTr.Find("silver/btnDrawSilver").gameObject;
+        btnDrawGold = cacheTr.Find("gold/btnDrawGold").gameObject;
 
 
-        lblSilver = caechTr.Find("silver/price/Label").GetComponent<UILabel>();
-        lblGold = caechTr.Find("gold/price/Label").GetComponent<UILabel>();
+        lblSilver = cacheTr.Find("silver/price/Label").GetComponent<UILabel>();
+        lblGold = cacheTr.Find("gold/price/Label").GetComponent<UILabel>();
     }
 
 

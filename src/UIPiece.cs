@@ -301,15 +301,15 @@ public class UIPiece : UIBase
     {
         // The row's GameObject name holds the source id that CreateItems wrote into it. Every tap
         // depends on that name parsing as an int, and 666 means the activity center.
-        int namee = int.Parse(go.transform.parent.name);
-        if (namee == 666)
+        int sourceId = int.Parse(go.transform.parent.name);
+        if (sourceId == 666)
         {
             // action_type 2 is sent and the result is handled in OnTurnActive.
             HttpHelper.HH.SendMsg(CSCmdType.CS_GET_ACTIVE_CENTER_REQ, new CSGetActiveCenterReq { action_type = 2 });
         }
         else 
         {
-        LevelAttr data = DataCenter.Instance.LevelAttrDB[namee];
+        LevelAttr data = DataCenter.Instance.LevelAttrDB[sourceId];
         LevelType levelType = (LevelType)data.levelType;
 
         switch (levelType)
@@ -332,14 +332,14 @@ public class UIPiece : UIBase
                     }
                     else
                     {
-                        UIStoryLevelMgr.Instance.LoadUI(CloseEquipAndPiece,namee);
+                        UIStoryLevelMgr.Instance.LoadUI(CloseEquipAndPiece,sourceId);
                     }
                    
                 }
                 else
                 {
                  
-                    UIStoryLevelMgr.Instance.LoadUI(CloseStorageAndPiece, namee);
+                    UIStoryLevelMgr.Instance.LoadUI(CloseStorageAndPiece, sourceId);
                 }
 
                 break;
@@ -841,7 +841,7 @@ public class UIPiece : UIBase
                     {
                         TaskMgr.Instance.AddMissionTypeDate(GameVarType.MainGunKing, 1);
 
-                        DataStatistics.StatistcsGunking(res.win_num, res.enrol_way);
+                        DataStatistics.StatisticsGunking(res.win_num, res.enrol_way);
 
                         List<GoodsFactory.GoodsStandard> list = new List<GoodsFactory.GoodsStandard>();
                         // Only positive amounts become reward entries, so a zero gold or diamond

@@ -35,7 +35,7 @@ public class GuideTests
         GameHost.Restart();
         Assert.Equal(5, GuideRecordMgr.Instance.getGuideStep());
         Assert.Equal(2, GuideRecordMgr.Instance.getTriggerVehiclerTimes());
-        Assert.Equal(0, GuideRecordMgr.Instance.getTrrigeMedicalKitTimes());
+        Assert.Equal(0, GuideRecordMgr.Instance.getTriggerMedicalKitTimes());
         Assert.False(GuideRecordMgr.Instance.CheckCondition("GUIDE_BuyGun", 2));
     }
 }

@@ -53,11 +53,11 @@ public class ActiveCoolSummerMode : IActiveMode
         }
         else
         {
-            UIManager.Instance.LoadUI("UI/Prefab/ActiveCoolSummerInfo", OnLoadRechargeInfo);
+            UIManager.Instance.LoadUI("UI/Prefab/ActiveCoolSummerInfo", OnLoadCoolSummerInfo);
         }
     }
 
-    private void OnLoadRechargeInfo(UIBase obj)
+    private void OnLoadCoolSummerInfo(UIBase obj)
     {
         m_window = obj as UICoolSummerInfo;
         m_storageModel = LocalStorageMgr.Instance.GetLocalData<StorageCoolSummerRecordModel>(GoodsFactory.Types.TFire_ActiveCoolSummer);
@@ -201,7 +201,7 @@ public class ActiveCoolSummerMode : IActiveMode
         {
             if (m_isPrize && !m_storageModel.IsReceive() && m_ranking > 0 && m_ranking < 10000)
             {
-                HairReward();
+                ClaimReward();
             }
             else
             {
@@ -241,7 +241,7 @@ public class ActiveCoolSummerMode : IActiveMode
     }
 
 
-    private void HairReward()
+    private void ClaimReward()
     {
         ActiveCoolSummerMgr.Instance.GetActiveReward(OnGetActiveReward);
     }
@@ -362,7 +362,7 @@ public class ActiveCoolSummerMode : IActiveMode
         }
     }
 
-    private void rl()
+    private void RequestServerTime()
     {
         ActiveCoolSummerMgr.Instance.GetServerTime(OnTime);
     }

@@ -35,11 +35,11 @@ public class ActiveIntegralRankMgr
         }
         else
         {
-            UIManager.Instance.LoadUI("UI/Prefab/ActiveIntegralRank", OnLoadRechargeInfo);
+            UIManager.Instance.LoadUI("UI/Prefab/ActiveIntegralRank", OnLoadRankInfo);
         }
     }
 
-    private void OnLoadRechargeInfo(UIBase obj)
+    private void OnLoadRankInfo(UIBase obj)
     {
         m_window = obj as UIIntegralRankInfo;
 

@@ -43,15 +43,15 @@ public class GuideRecordMgr  {
    /// <param name="type">Type.</param>
    public void AddGuideRecordByType(GuideRecordSaveTypes type, int times) {
 
-       StorageGuideData type1 = guideDataModel.GetLocalData((int)type);
-       if (type1 == null) {
+       StorageGuideData record = guideDataModel.GetLocalData((int)type);
+       if (record == null) {
            guideDataModel.AddLocalData((int)type, times);
            return;
        }
-       int type1Num = type1.Value;
-       type1Num += times;
+       int count = record.Value;
+       count += times;
 
-       guideDataModel.AddLocalData((int)type, type1Num);
+       guideDataModel.AddLocalData((int)type, count);
    }
 
 	/// <summary>
@@ -59,15 +59,15 @@ public class GuideRecordMgr  {
 	/// </summary>
 	public void AddBuyGunTimes(int times){
 	
-		StorageGuideData type1 = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_BuyGun);
-		if (type1 == null) {
+		StorageGuideData record = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_BuyGun);
+		if (record == null) {
 			guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_BuyGun,times);
 			return;
 		}
-		int type1Num = type1.Value;
-		type1Num += times;
+		int count = record.Value;
+		count += times;
 
-		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_BuyGun,type1Num);
+		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_BuyGun,count);
 
 	}
 
@@ -76,15 +76,15 @@ public class GuideRecordMgr  {
 	/// </summary>
 	public void AddStrengthTimes(int times){
 		
-		StorageGuideData type1 = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_STRENGTH);
-		if (type1 == null) {
+		StorageGuideData record = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_STRENGTH);
+		if (record == null) {
 			guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_STRENGTH,times);
 			return;
 		}
-		int type1Num = type1.Value;
-		type1Num += times;
+		int count = record.Value;
+		count += times;
 
-		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_STRENGTH,type1Num);
+		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_STRENGTH,count);
 
 	}
 
@@ -94,15 +94,15 @@ public class GuideRecordMgr  {
 	/// </summary>
 	public void AddChangeGunTimes(int times){
 		
-		StorageGuideData type1 = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_ChangGun);
-		if (type1 == null) {
+		StorageGuideData record = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_ChangGun);
+		if (record == null) {
 			guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_ChangGun,times);
 			return;
 		}
-		int type1Num = type1.Value;
-		type1Num += times;
+		int count = record.Value;
+		count += times;
 
-		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_ChangGun,type1Num);
+		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_ChangGun,count);
 
 	}
 
@@ -111,15 +111,15 @@ public class GuideRecordMgr  {
 	/// </summary>
 	public void AddRisingGunTimes(int times){
 		
-		StorageGuideData type1 = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_RisingGun);
-		if (type1 == null) {
+		StorageGuideData record = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_RisingGun);
+		if (record == null) {
 			guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_RisingGun,times);
 			return;
 		}
-		int type1Num = type1.Value;
-		type1Num += times;
+		int count = record.Value;
+		count += times;
 
-		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_RisingGun,type1Num);
+		guideDataModel.AddLocalData ((int)GuideRecordSaveTypes.GUIDE_RisingGun,count);
 
 	}
 
@@ -128,15 +128,15 @@ public class GuideRecordMgr  {
     /// </summary>
     public void AddChangeClipTimes(int times) {
 
-        StorageGuideData type1 = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_ChangClicp);
-        if (type1 == null) {
+        StorageGuideData record = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_ChangClicp);
+        if (record == null) {
             guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_ChangClicp, times);
             return;
         }
-        int type1Num = type1.Value;
-        type1Num += times;
+        int count = record.Value;
+        count += times;
 
-        guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_ChangClicp, type1Num);
+        guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_ChangClicp, count);
 
     }
 
@@ -145,15 +145,15 @@ public class GuideRecordMgr  {
     /// </summary>
     public void AddUserMedicalKitTimes(int times) {
 
-        StorageGuideData type1 = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit);
-        if (type1 == null) {
+        StorageGuideData record = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit);
+        if (record == null) {
             guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit, times);
             return;
         }
-        int type1Num = type1.Value;
-        type1Num += times;
+        int count = record.Value;
+        count += times;
 
-        guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit, type1Num);
+        guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit, count);
 
     }
 
@@ -162,15 +162,15 @@ public class GuideRecordMgr  {
     /// </summary>
     public void AddTriggerVehiclerTimes(int times) {
 
-        StorageGuideData type1 = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler);
-        if (type1 == null) {
+        StorageGuideData record = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler);
+        if (record == null) {
             guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler, times);
             return;
         }
-        int type1Num = type1.Value;
-        type1Num += times;
+        int count = record.Value;
+        count += times;
 
-        guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler, type1Num);
+        guideDataModel.AddLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler, count);
 
     }
 
@@ -182,9 +182,9 @@ public class GuideRecordMgr  {
     /// <returns>The guide step.</returns>
     public int getGuideStep(){
 
-		StorageGuideData type1 = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_Step);
-		if (type1 != null) {
-			return type1.Value;
+		StorageGuideData record = guideDataModel.GetLocalData ((int)GuideRecordSaveTypes.GUIDE_Step);
+		if (record != null) {
+			return record.Value;
 		}
 		return 0;
 	}
@@ -195,9 +195,9 @@ public class GuideRecordMgr  {
     /// <returns></returns>
     public int getTriggerVehiclerTimes() {
 
-        StorageGuideData type1 = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler);
-        if (type1 != null) {
-            return type1.Value;
+        StorageGuideData record = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_TrriggerVehicler);
+        if (record != null) {
+            return record.Value;
         }
         return 0;
     }
@@ -209,9 +209,9 @@ public class GuideRecordMgr  {
     /// <returns></returns>
     public int getTriggerMedicalKitTimes() {
 
-        StorageGuideData type1 = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit);
-        if (type1 != null) {
-            return type1.Value;
+        StorageGuideData record = guideDataModel.GetLocalData((int)GuideRecordSaveTypes.GUIDE_UseMedicalKit);
+        if (record != null) {
+            return record.Value;
         }
         return 0;
     }
@@ -227,9 +227,9 @@ public class GuideRecordMgr  {
 	
 		GuideRecordSaveTypes type = (GuideRecordSaveTypes)Enum.Parse (typeof(GuideRecordSaveTypes), name);
 		
-		StorageGuideData type1 = guideDataModel.GetLocalData ((int)type);
-		if (type1 != null) {		
-			if (type1.Value > min) {				
+		StorageGuideData record = guideDataModel.GetLocalData ((int)type);
+		if (record != null) {		
+			if (record.Value > min) {				
 				return false;
 			}
 		}

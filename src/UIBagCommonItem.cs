@@ -241,15 +241,15 @@ public class UIBagCommonItem : MonoBehaviour
                 float right = GoodsFactory.GetCostGoods(gun.WeaponConfig.weaponPieces)[0].Number;
                 lblLeft.text = left.ToString();
                 lblRight.text = right.ToString();
-                float var = left / right;
-                if (var >= 1)
+                float progress = left / right;
+                if (progress >= 1)
                 {
-                    var = 1;
+                    progress = 1;
                     btnBuy.SetActive(false);
                     btnStrengthen.SetActive(true);
                     btnStrengthen.GetComponentInChildren<UILabel>().text = "合 成";
                 }
-                slider.value = var;
+                slider.value = progress;
             }
 
             UIHelper.SetTexture(txtIcon, gun.WeaponConfig.weaponPic, 320, 160);

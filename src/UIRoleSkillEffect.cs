@@ -27,12 +27,12 @@ public class UIRoleSkillEffect : MonoBehaviour {
     public void SetCurData(StorageTalentModelData data, string name)
     {
         // A stored level of 0 is read as level 1, so config lookups never ask for level 0.
-        int cindex = 1;
+        int curLevel = 1;
         if (data.level != 0)
         {
-            cindex = data.level;
+            curLevel = data.level;
         }
-        TalentItem curEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, cindex);
+        TalentItem curEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, curLevel);
         TalentItem nextEquipTalentItem = null;
         TalentItem maxEquipTalentItem = null;
         // Each skill slot has its own level cap: skill1 20, skill2 10, skill3 5. An unmatched name
@@ -41,9 +41,9 @@ public class UIRoleSkillEffect : MonoBehaviour {
         {
             case "skill1":
                 maxEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, 20);
-                if ((cindex + 1) <= 20)
+                if ((curLevel + 1) <= 20)
                 {
-                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, cindex + 1);
+                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, curLevel + 1);
                     nextSkillDes.text = nextEquipTalentItem.add + nextEquipTalentItem.impactValue;
                 }
                 else
@@ -53,9 +53,9 @@ public class UIRoleSkillEffect : MonoBehaviour {
                 break;
             case "skill2":
                 maxEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, 10);
-                if ((cindex + 1) <= 10)
+                if ((curLevel + 1) <= 10)
                 {
-                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, cindex + 1);
+                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, curLevel + 1);
                     nextSkillDes.text = nextEquipTalentItem.add + nextEquipTalentItem.impactValue;
                 }
                 else
@@ -65,9 +65,9 @@ public class UIRoleSkillEffect : MonoBehaviour {
                 break;
             case "skill3":
                 maxEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, 5);
-                if ((cindex + 1) <= 5)
+                if ((curLevel + 1) <= 5)
                 {
-                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, cindex + 1);
+                    nextEquipTalentItem = RoleTalentMgr.QueryEquipConfig(data.mid, curLevel + 1);
                     nextSkillDes.text = nextEquipTalentItem.add + nextEquipTalentItem.impactValue;
                 }
                 else

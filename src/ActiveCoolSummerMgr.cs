@@ -107,9 +107,7 @@ public class ActiveCoolSummerMgr
             }
         }
 
-        GoodsFactory.GoodsStandard goods = goodsStandards[UnityEngine.Random.Range(0, 5)];
-
-        return goods;
+        return goodsStandards[UnityEngine.Random.Range(0, 5)];
     }
 
     /// <summary>

@@ -179,9 +179,7 @@ public class ActiveCoolSummerMode : IActiveMode
     {
         TimeSpan startC = new TimeSpan(saveT.Ticks);
         TimeSpan stopC = new TimeSpan(nowT.Ticks);
-        TimeSpan diffTotal = startC.Subtract(stopC).Duration();
-
-        return diffTotal;
+        return startC.Subtract(stopC).Duration();
     }
 
     /// <summary>

@@ -23,8 +23,7 @@ public class GuideModel {
         stringBuilder.Append(guideSubStep);
         string sql = LuaInterface.StringBuilderCache.GetStringAndRelease(stringBuilder);
 
-        List<GuideAttr> attrList = DataCenter.Instance.GuideAttrDB.Query(sql);
-        return attrList;
+        return DataCenter.Instance.GuideAttrDB.Query(sql);
     }
 
     /// <summary>

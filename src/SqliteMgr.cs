@@ -60,8 +60,7 @@ public class SqliteMgr
     }
     public List<T> Query<T>(string sql) where T : new()
     {
-        List<T> selection = sqlite.Query<T>(sql);
-        return selection;
+        return sqlite.Query<T>(sql);
     }
     public T QueryFirst<T>(string sql) where T : new()
     {

@@ -513,8 +513,7 @@ public class UIGambleMgr
         // type is an int, so only a number is added to the SQL text.
         builder.Append(type);
         string sql = StringBuilderCache.GetStringAndRelease(builder);
-        List<Lottery> datas = DataCenter.Instance.LotteryDB.Query(sql);
-        return datas;
+        return DataCenter.Instance.LotteryDB.Query(sql);
     }
 
     //Step2 选择一个结果

@@ -455,13 +455,13 @@ public class UIGambleMgr
             {
                 // The prize is kept so that the phone form opens when the reward window closes.
                 gotGoods = goods[0];
-                UIRewardMgr.Instance.LoadUIByReward(goods, RefreshUI);
+                UIRewardMgr.Instance.LoadUIByReward(goods, LoadPhoneUI);
             }
         }
         Client.StopMonoCoroutine(ShowResult());
     }
 
-    void RefreshUI()
+    void LoadPhoneUI()
     {
         LevelRewardActionMgr.Instance.LoadPhoneUI(gotGoods, (int)EnmActiveType.EnmActiveTypeLottery, validDraw.active_id, "抽奖活动");
     }
